@@ -1,0 +1,287 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
+using UnityEngine.UI;
+
+/// <summary>
+/// Autosaves every 20s while signed in with cash above zero. It uploads only when the cloud looks
+/// behind or a manual save forces it.
+/// </summary>
+public class GPG_CloudSaveSystem : MonoBehaviour
+{
+
+	public SaveLoad saveLoad;
+	public Homebase homebase;
+	public Prestige prestige;
+	public Achievements achievements;
+    public Text debugText;
+    public GameObject debugPanel;
+
+    /// <summary>
+    /// Every read and write uses this one slot. Conflicts keep the copy with the longest playtime.
+    /// </summary>
+    private static string m_saveName = "game_save_name";
+    private bool m_saving = false;
+    public bool m_loading = false;
+
+    public bool saveOverrideBool;
+	public bool justCheckingLoadFileBool;
+
+	public bool cloudProgressBehindCurrentBool;
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        StartCoroutine("CloudAutoSaveFunction");
+    }
+
+    public IEnumerator CloudAutoSaveFunction()
+    {
+    	while(true)
+		{
+        	yield return new WaitForSeconds(20f);
+        	CloudAutoSave();
+        }
+    }
+
+
+    public void CloudAutoSave()
+    {
+        if (PlayGamesPlatform.Instance.localUser.authenticated && homebase.cash > 0)
+        {
+            SaveToCloud();
+        }
+    }
+
+
+    public void ReadFromCloud()
+    {
+    	// This path uses its own callbacks and ends in CloudLoadInfo, not Load.
+    	m_saving = false;
+        ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(m_saveName,
+            DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, ReadFromCloud2);
+    }
+
+    private void ReadFromCloud2(SavedGameRequestStatus status, ISavedGameMetadata game)
+    {
+        if (status == SavedGameRequestStatus.Success)
+        {
+            ((PlayGamesPlatform)Social.Active).SavedGame.ReadBinaryData(game, ReadFromCloud3);
+        }
+        else
+        {
+            Debug.LogWarning("Error opening game: " + status);
+        }
+    }
+
+    private void ReadFromCloud3(SavedGameRequestStatus status, byte[] data)
+    {
+        if (status == SavedGameRequestStatus.Success)
+        {
+            Debug.Log("SaveGameLoaded, success=" + status);
+            ProcessCloudData(data);
+            saveLoad.CloudLoadInfo();
+        }
+        else
+        {
+            Debug.LogWarning("Error reading game: " + status);
+        }
+    }
+
+    private void ProcessCloudData(byte[] cloudData)
+	{
+	    // A null result means the slot is empty. byteDataToLoad keeps whatever it already held.
+	    if (cloudData == null)
+	    {
+	        Debug.Log("No data saved to the cloud yet...");
+	        return;
+	    }
+
+        saveLoad.byteDataToLoad = cloudData;
+	}
+
+    public void LoadFromCloud()
+    {
+    	Debug.Log("Loading game progress from the cloud.");
+    	m_saving = false;
+		m_loading = true;
+		((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(m_saveName,
+			DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, SavedGameOpened);
+    }
+
+    public void SaveToCloudManual()
+    {
+    	saveOverrideBool = true;
+    	SaveToCloud();
+    }
+
+    public void SaveToCloud()
+    {
+        if (PlayGamesPlatform.Instance.localUser.authenticated)
+        {
+			ReadFromCloud();
+	    	// The read above finishes through callbacks. This check uses the cloud figures held in
+	    	// achievements at this moment.
+	    	CheckIfCloudSaveIsBehind();
+	    	if(cloudProgressBehindCurrentBool || saveOverrideBool)
+	    	{
+	    		// The override is consumed here, so a manual save forces exactly one upload.
+	    		saveOverrideBool = false;
+	    		Debug.Log("Saving progress to the cloud... filename: " + m_saveName);
+	    		m_saving = true;
+				((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(m_saveName,
+					DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, SavedGameOpened);
+			}
+		}
+        else
+        {
+        	Debug.Log("Not authenticated!");
+            debugPanel.SetActive(true);
+            debugText.text = "Save, not authenticated";
+        }
+    }
+
+    public void CheckIfCloudSaveIsBehind()
+    {
+    	// Counts as behind if the cloud has fewer galaxies sold or fewer credits than the local
+    	// game.
+    	if(achievements.cloudGalaxiesSold < prestige.galaxiesSold || achievements.cloudCredits < prestige.prestigePointsEarned)
+    	{
+    		cloudProgressBehindCurrentBool = true;
+    	}
+    	else if(achievements.cloudGalaxiesSold == prestige.galaxiesSold || achievements.cloudCredits == prestige.prestigePointsEarned)
+    	{
+    		// Any one of the lifetime ore, alloy or item sale totals being lower in the cloud
+    		// counts as behind.
+    		if(achievements.cloudOresSoldValueTotal < homebase.oresSoldValueTotal || 
+    			achievements.cloudAlloysSoldValueTotal < homebase.alloysSoldValueTotal
+    			|| achievements.cloudItemsSoldValueTotal < homebase.itemsSoldValueTotal)
+    		{
+    			cloudProgressBehindCurrentBool = true;
+    		}
+    		else
+    		{
+    			cloudProgressBehindCurrentBool = false;
+    		}
+    	}
+    	else
+    	{
+    		cloudProgressBehindCurrentBool = false;
+    	}
+    }
+
+    private void SavedGameOpened(SavedGameRequestStatus status, ISavedGameMetadata game)
+    {
+        if (status == SavedGameRequestStatus.Success)
+        {
+            if (m_saving)
+            {
+            	// CommitUpdate sends saveLoad.byteData, so Save must fill it before this method
+            	// continues.
+            	saveLoad.cloudSaveInProgressBool = true;
+            	saveLoad.Save();
+            	saveLoad.cloudSaveInProgressBool = false;
+
+                SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
+                // An empty update: no description, image or playtime is set.
+                SavedGameMetadataUpdate updatedMetadata = builder.Build();
+
+                ((PlayGamesPlatform)Social.Active).SavedGame.CommitUpdate(game, updatedMetadata, saveLoad.byteData, SavedGameWritten);
+            }
+            else if(m_loading)
+            {
+                ((PlayGamesPlatform)Social.Active).SavedGame.ReadBinaryData(game, SavedGameLoaded);
+            }
+        }
+        else
+        {
+            Debug.LogWarning("Error opening game: " + status);
+        }
+    }
+
+    void SavedGameLoaded(SavedGameRequestStatus status, byte[] data)
+    {
+        if (status == SavedGameRequestStatus.Success)
+        {
+            Debug.Log("SaveGameLoaded, success=" + status);
+            ProcessCloudData(data);
+            saveLoad.cloudLoadInProgressBool = true;
+            // ProcessCloudData runs first so Load reads the downloaded bytes.
+            saveLoad.Load();
+            saveLoad.cloudLoadInProgressBool = false;
+            m_loading = false;
+            if(saveLoad.cloudSaveOnStartPanelOpenBool)
+            {
+            	saveLoad.CloudSaveOnStartPanelClose();
+            }
+
+            debugPanel.SetActive(true);
+            debugText.text = "Cloud save successfully loaded. I recommend hard closing and reopening the game before continuing";
+        }
+        else
+        {
+            Debug.LogWarning("Error reading game: " + status);
+        }
+    }
+
+    void SavedGameWritten(SavedGameRequestStatus status, ISavedGameMetadata game)
+    {
+        if (status == SavedGameRequestStatus.Success)
+        {
+            Debug.Log("Game " + game.Description + " written");
+        }
+        else
+        {
+            Debug.LogWarning("Error saving game: " + status);
+        }
+    }
+
+    public void showUI()
+    {
+        ShowSaveSystemUI(Social.localUser, (SelectUIStatus status, ISavedGameMetadata game) =>
+        {
+
+        });
+        debugPanel.SetActive(true);
+        debugText.text = "initial2";
+    }
+
+    private void ShowSaveSystemUI(UnityEngine.SocialPlatforms.ILocalUser user, System.Action<SelectUIStatus, ISavedGameMetadata> callback)
+    {
+        // Shows up to 3 saves and allows both creating and deleting from the picker.
+        uint maxDisplayedSaves = 3;
+        bool showCreateSaveUI = true;
+        bool showDeleteSaveOption = true;
+
+        var savedGameClient = PlayGamesPlatform.Instance.SavedGame;
+        if (savedGameClient != null)
+        {
+            savedGameClient.ShowSelectSavedGameUI(user.userName + "'s saves", maxDisplayedSaves, showCreateSaveUI, showDeleteSaveOption,
+                    (SelectUIStatus status, ISavedGameMetadata saveGame) =>
+                    {
+                        // Cancel or error reopens the picker, so it keeps showing until a save is
+                        // selected.
+                        if (status != SelectUIStatus.SavedGameSelected)
+                        {
+                            ShowSaveSystemUI(user, callback);
+                        }
+                        else
+                        {
+                            if (callback != null)
+                            {
+                                callback(status, saveGame);
+                            }
+                        }
+                    });
+        }
+        else
+        {
+            Debug.LogError("Save Game client is null...");
+        }
+    }
+
+}
