@@ -76,7 +76,7 @@ public class Smelting : MonoBehaviour
     public TimeSpan[] timespanLeft = new TimeSpan[10];
     public WaitForSeconds timer0 = new WaitForSeconds(1);
 
-    public void SmeltingInitialization()
+    public virtual void SmeltingInitialization()
     {
         smeltMaxResourceInt = 20;
 
@@ -349,7 +349,7 @@ public class Smelting : MonoBehaviour
     /// A finished smelter yields one unit per tick. Time past its end date is not carried over,
     /// because the next run is timed from now.
     /// </summary>
-    public void SmeltFunction()
+    public virtual void SmeltFunction()
     {
         for (int i = 0; i <= (smeltersUnlocked - 1); i++)
         {
@@ -635,7 +635,7 @@ public class Smelting : MonoBehaviour
         } // crafter
     }
 
-    public void RecipeUnlock()
+    public virtual void RecipeUnlock()
     {
         if (homebase.cash >= recipeUnlockPrice[IntSelect.recipeSelectInt])
         {
@@ -668,7 +668,7 @@ public class Smelting : MonoBehaviour
     /// above zero. For example, projects 16 and 53 give 1.44, production boost 10, epic bundle 1.5,
     /// prestige 1 and managers 0.5: 1.44 × 10 × 1.5 × 1.5 = 32.4.
     /// </summary>
-    public void SmelterSpeedBonusTotalCalc()
+    public virtual void SmelterSpeedBonusTotalCalc()
     {
         if (projects.projectUnlockedBool[16] && !projects.projectUnlockedBool[53])
         {
@@ -763,7 +763,7 @@ public class Smelting : MonoBehaviour
     /// floor of 1. For example, 1000 becomes 800, then 720 at a prestige benefit of 0.9, then 1080
     /// with overdrive. The floor keeps discounts from ever making a recipe free.
     /// </summary>
-    public void CalculateAllIngredientCountRequired()
+    public virtual void CalculateAllIngredientCountRequired()
     {
         for (int i = 0; i < 30; i++)
         {

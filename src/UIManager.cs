@@ -516,6 +516,13 @@ public partial class UIManager : MonoBehaviour
             backButtonBool = true;
             CloseAll();
         }
+        // The HUD cash counts from savedDisplayedCash up to homebase.cash over cashAnimDurationSec.
+        if (cashCounter.activeSelf)
+        {
+            cashAnimTimer += Time.deltaTime;
+            displayedCash = (cashAnimTimer >= cashAnimDurationSec) ? homebase.cash : savedDisplayedCash + (homebase.cash - savedDisplayedCash) * cashAnimTimer / cashAnimDurationSec;
+            cashText.text = "$ " + Converter.Instance.GetNumberIntoString(displayedCash, false, false);
+        }
     }
 
 
