@@ -1,6 +1,7 @@
 // The start: loads the game's scene, runs its frames at real speed and reads one tap a line from its input.
 //   Class.Method [arg]      calls that method of the scene's component of that class (or a static one)
 //   type Class.field text   puts text into a Text field, as typing into an input box does
+//   slide Class.field N     moves a Slider to N (0 to 1), as a drag does
 //   back                    presses the back key
 //   wait N                  runs N seconds of frames
 //   quit                    quits as the app would (the end of the input quits too)
@@ -90,11 +91,18 @@ static class Program
                     Frame();
                 }
             }
-            else if (words[0] == "type")
+            else if (words[0] == "type" || words[0] == "slide")
             {
                 string[] path = words[1].Split('.');
-                var field = (Text)Engine.Get(path[0]).GetType().GetField(path[1]).GetValue(Engine.Get(path[0]));
-                field.text = words.Length > 2 ? words[2] : "";
+                object field = Engine.Get(path[0]).GetType().GetField(path[1]).GetValue(Engine.Get(path[0]));
+                if (field is Slider slider)
+                {
+                    slider.value = float.Parse(words[2], CultureInfo.InvariantCulture);
+                }
+                else
+                {
+                    ((Text)field).text = words.Length > 2 ? words[2] : "";
+                }
             }
             else
             {

@@ -1078,7 +1078,7 @@ public class Homebase : MonoBehaviour
 	{
 		#region Seperated Resource Value Bonus
 		// Alloys (30-69) and items (70 and up) each have their own project bonus: 1.15 for one
-		// level and 1.3225 = 1.15 squared for both.
+		// level and 1.3225 = 1.15 squared for both. Ores have none.
 		if (tempInt >= 30 && tempInt < 70)
 		{
 			if (projects.projectUnlockedBool[51] && projects.projectUnlockedBool[63])
@@ -1109,6 +1109,10 @@ public class Homebase : MonoBehaviour
 				resourceBonusFromProjects = 1f;
 			}
 
+		}
+		else
+		{
+			resourceBonusFromProjects = 1f;
 		}
 		#endregion
 

@@ -161,6 +161,7 @@ namespace UnityEngine
         public static int FloorToInt(float f) => (int)MathF.Floor(f);
         public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
         public static float Pow(float f, float p) => MathF.Pow(f, p);
+        public static float Min(float a, float b) => MathF.Min(a, b);
     }
 
     public static class Random

@@ -1,0 +1,69 @@
+using System;
+using EngineHost;
+using Xunit;
+
+public class SaveLoadTests
+{
+    static void UnlockPlanet(int planet)
+    {
+        IntSelect.PlanetSelect(planet);
+        Engine.Get<UIManager>().PlanetPanelOpen();
+    }
+
+    [Fact]
+    public void QuittingSavesAndTheNextStartLoadsTheProgress()
+    {
+        string folder = Scene.Load();
+        Engine.Get<Homebase>().GDPRAccept();
+        UnlockPlanet(0);
+        Engine.Get<Homebase>().darkMatter = 12;
+        Engine.Quit();
+
+        Scene.Load(folder);
+        Assert.True(Engine.Get<Planets>().planetUnlocked[0]);
+        Assert.Equal(99f, Engine.Get<Homebase>().cash);
+        Assert.Equal(12f, Engine.Get<Homebase>().darkMatter);
+        Assert.True(Engine.Get<Homebase>().gdprAcceptedBool);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TimeAwayCreditsThePlanetsShipmentsUpToTheMaxIdleTime()
+    {
+        Scene.Load();
+        UnlockPlanet(0);
+        SaveLoad saveLoad = Engine.Get<SaveLoad>();
+        Homebase homebase = Engine.Get<Homebase>();
+        Engine.Pause(true);
+        saveLoad.oldDate = DateTime.Now.AddHours(-5);
+        Engine.Pause(false);
+
+        Assert.Equal(homebase.maxIdleTime, saveLoad.secondsSinceClose);
+        Assert.True(saveLoad.idleNumberOfPlanetShipments[0] > 100);
+        Assert.True(homebase.resourceCount[0] > 100);
+        Assert.True(Engine.Get<UIManager>().welcomeBackPanel.activeSelf);
+    }
+
+    [Fact]
+    public void SellingTheGalaxyStartsItAgainAndKeepsWhatLasts()
+    {
+        Scene.Load();
+        Homebase homebase = Engine.Get<Homebase>();
+        Prestige prestige = Engine.Get<Prestige>();
+        UnlockPlanet(0);
+        homebase.darkMatter = 30;
+        homebase.resourceGatheredTotal[0] = 500;
+        prestige.prestigePointsGalaxyCurrent = 4;
+
+        prestige.SellGalaxyButtonFunction();
+
+        Assert.False(Engine.Get<Planets>().planetUnlocked[0]);
+        Assert.Equal(0, homebase.planetsUnlocked);
+        Assert.Equal(199f, homebase.cash);
+        Assert.Equal(30f, homebase.darkMatter);
+        Assert.Equal(500f, homebase.resourceGatheredTotal[0]);
+        Assert.Equal(4f, homebase.prestigeCurrency);
+        Assert.Equal(1, prestige.galaxiesSold);
+        Assert.Empty(Engine.Exceptions);
+    }
+}
