@@ -1337,7 +1337,7 @@ public class Projects : MonoBehaviour
         {
             rovers.roverTopRightArrow.SetActive(true);
         }
-
+        rovers.RoversAvailableCheck();
     }
 
     public void ManagersUnlock()

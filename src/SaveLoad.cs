@@ -147,6 +147,7 @@ public class SaveLoad : MonoBehaviour
         {
             beacon.BeaconInitialization();
         }
+        rovers.RoversAvailableCheck();
     }
 
     // The idle credit for the time since oldDate, capped by the max idle time.

@@ -227,11 +227,10 @@ public partial class UIManager : MonoBehaviour
             rovers.roverMissionTitleText[i].text = rovers.roverMissionName[i];
             rovers.roverMissionDifficultyText[i].text = "Difficulty: " + rovers.roverMissionDifficulty[i];
 
-            // Two separate reads of Now make this span equal to roughly the mission's required
-            // seconds. TimeSpan.Hours wraps at 24, so 24 hours and over is spelled out with a
+            // TimeSpan.Hours wraps at 24, so 24 hours and over is spelled out with a
             // fixed "24". For example, 87000 s gives Hours 0 and Minutes 10, which shows "24 Hrs
             // 10 Min".
-            rovers.tempTimeSpan = DateTime.Now.AddSeconds(rovers.roverMissionTimeRequired[i]) - System.DateTime.Now;
+            rovers.tempTimeSpan = TimeSpan.FromSeconds(rovers.roverMissionTimeRequired[i]);
             if(rovers.tempTimeSpan.TotalHours >= 24)
             {
                 rovers.roverMissionTimeText[i].text = "24 Hrs " + rovers.tempTimeSpan.Minutes + " Min";
