@@ -180,6 +180,7 @@ public class Ads : MonoBehaviour {
         }
         lastAdWatchedDate = System.DateTime.Now;
         adPanel.SetActive(false);
+        adPanelOpenBool = false;
         // The count grows only when ads are not disabled, but a beacon token is given either way.
         if (!homebase.disableAdsUnlockedBool) {
             adsWatched++;

@@ -220,7 +220,7 @@ public class SaveLoad : MonoBehaviour
     public void CloudLoadInfo()
     {
         // Nothing is read while the cloud slot is still empty.
-        if (byteDataToLoad == null)
+        if (byteDataToLoad == null || byteDataToLoad.Length == 0)
         {
             return;
         }
