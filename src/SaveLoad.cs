@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using CompleteProject;
 
 /// <summary>
@@ -212,9 +213,23 @@ public class SaveLoad : MonoBehaviour
     public void SellGalaxy()
     {
         Apply(newGalaxy, galaxyFields);
+        // The initialisations start these checkers again.
+        planets.StopCoroutine("ResourceRealShippingPlanetCalc");
+        tasks.StopCoroutine("CheckTasksProgressFunction");
+        achievements.StopCoroutine("AchievementChecker");
+        uimanager.StopCoroutine("CashUpdateShutOffChecker");
         Initialize();
         planets.StartTrips();
         uimanager.CashUpdate();
+    }
+
+    /// <summary>
+    /// The reset panel's confirm: the save is deleted and the game starts again as a new game.
+    /// </summary>
+    public void ResetGame()
+    {
+        File.Delete(SavePath);
+        SceneManager.LoadScene(0);
     }
 
     public void CloudLoadInfo()

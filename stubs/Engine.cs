@@ -20,6 +20,9 @@ namespace EngineHost
         static readonly List<MonoBehaviour> components = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static float fixedTime;
+        static Assembly loadedGame;
+        static string loadedSceneFile;
+        static bool reloadPending;
 
         /// <summary>The game's components, one each, in the order they were started.</summary>
         public static IReadOnlyList<MonoBehaviour> Components => components;
@@ -37,6 +40,9 @@ namespace EngineHost
         /// </summary>
         public static void LoadScene(Assembly game, string sceneFile)
         {
+            loadedGame = game;
+            loadedSceneFile = sceneFile;
+            reloadPending = false;
             components.Clear();
             coroutines.Clear();
             Objects.Clear();
@@ -77,6 +83,10 @@ namespace EngineHost
             }
             coroutines.RemoveAll(r => r.stopped);
             Input.EndFrame();
+            if (reloadPending)
+            {
+                LoadScene(loadedGame, loadedSceneFile);
+            }
         }
 
         /// <summary>Runs frames of dt seconds until seconds of game time have passed.</summary>
@@ -90,6 +100,8 @@ namespace EngineHost
 
         public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
         public static void Quit() => Broadcast("OnApplicationQuit");
+
+        internal static void ReloadScene() => reloadPending = true;
 
         /// <summary>Runs an engine-side routine (a UI fade) on the frame loop.</summary>
         internal static void Run(IEnumerator routine) => Begin(new Coroutine(null, "", routine));

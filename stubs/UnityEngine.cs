@@ -282,6 +282,14 @@ namespace UnityEngine.SocialPlatforms
 
 // Namespaces that the scripts import without using anything from them.
 namespace UnityEngine.SocialPlatforms.GameCenter { internal static class NamespacePlaceholder { } }
-namespace UnityEngine.SceneManagement { internal static class NamespacePlaceholder { } }
 namespace UnityEngine.Networking { internal static class NamespacePlaceholder { } }
 namespace UnityEngine.Analytics { internal static class NamespacePlaceholder { } }
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        /// <summary>Loads the scene again at the end of this frame, as the game's only scene.</summary>
+        public static void LoadScene(int sceneBuildIndex) => Engine.ReloadScene();
+    }
+}

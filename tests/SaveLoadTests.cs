@@ -42,6 +42,8 @@ public class SaveLoadTests
         Assert.True(saveLoad.idleNumberOfPlanetShipments[0] > 100);
         Assert.True(homebase.resourceCount[0] > 100);
         Assert.True(Engine.Get<UIManager>().welcomeBackPanel.activeSelf);
+        Engine.Get<UIManager>().WelcomePanelClose();
+        Assert.False(Engine.Get<UIManager>().welcomeBackPanel.activeSelf);
     }
 
     [Fact]
