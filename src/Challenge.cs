@@ -806,7 +806,7 @@ public class Challenge : MonoBehaviour {
 		doubleCreditsBool = true;
 		doubleCreditsPanel.SetActive (true);
 		challengeStartAreYouSurePanel.SetActive (false);
-		challengeEndEarlyAreYouSurePanelOpenBool = false;
+		challengeStartAreYouSureOpen = false;
 		doubleCreditsAmountText.text = "Selling your galaxy for double credits earns you " + prestige.prestigePointsGalaxyCurrent * 2 + " credits \n\nYou will spend 100 dark matter";
 	}
 

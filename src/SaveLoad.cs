@@ -37,6 +37,7 @@ public class SaveLoad : MonoBehaviour
     public Rovers rovers;
     public Beacon beacon;
     public Shipments shipments;
+    public Spaceships spaceships;
     public Dialogue dialogue;
     public Codes codes;
     public Ads ads;
@@ -149,6 +150,22 @@ public class SaveLoad : MonoBehaviour
             beacon.BeaconInitialization();
         }
         rovers.RoversAvailableCheck();
+
+        // The space map shows the planets as the telescopes and unlocks of this galaxy left them.
+        int[] telescopeProjects = { 1, 4, 9, 10, 11, 26, 27, 28, 29, 37, 38, 39, 40, 41, 42, 43, 44, 45, 46 };
+        for (int k = 0; k < telescopeProjects.Length; k++)
+        {
+            if (projects.projectUnlockedBool[telescopeProjects[k]])
+            {
+                typeof(Projects).GetMethod("Telescope" + (k + 1) + "Unlock").Invoke(projects, null);
+            }
+        }
+        for (int i = 0; i <= planets.bestPlanetUnlockedEver; i++)
+        {
+            uimanager.planetSpaceImage[i].color = planets.planetUnlocked[i] ? uimanager.noColor : uimanager.planetLockedColor;
+            uimanager.planetUnlockPriceObject[i].SetActive(!planets.planetUnlocked[i]);
+            spaceships.shipSliderObject[i].SetActive(planets.planetUnlocked[i]);
+        }
     }
 
     // The idle credit for the time since oldDate, capped by the max idle time.

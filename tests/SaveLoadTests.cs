@@ -17,6 +17,7 @@ public class SaveLoadTests
         Engine.Get<Homebase>().GDPRAccept();
         UnlockPlanet(0);
         Engine.Get<Homebase>().darkMatter = 12;
+        Engine.Get<Projects>().projectUnlockedBool[1] = true;
         Engine.Quit();
 
         Scene.Load(folder);
@@ -24,6 +25,8 @@ public class SaveLoadTests
         Assert.Equal(99f, Engine.Get<Homebase>().cash);
         Assert.Equal(12f, Engine.Get<Homebase>().darkMatter);
         Assert.True(Engine.Get<Homebase>().gdprAcceptedBool);
+        Assert.True(Engine.Get<Spaceships>().shipSliderObject[0].activeSelf);
+        Assert.True(Engine.Get<UIManager>().planetObject[4].activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -66,6 +69,8 @@ public class SaveLoadTests
         Assert.Equal(500f, homebase.resourceGatheredTotal[0]);
         Assert.Equal(4f, homebase.prestigeCurrency);
         Assert.Equal(1, prestige.galaxiesSold);
+        Assert.False(Engine.Get<Spaceships>().shipSliderObject[0].activeSelf);
+        Assert.True(Engine.Get<UIManager>().planetUnlockPriceObject[0].activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
 }
