@@ -1064,6 +1064,8 @@ public class Projects : MonoBehaviour
         uiManager.resourcePanelAlloyButton.interactable = true;
         uiManager.bottomBarButton[1].interactable = true;
         smelting.smeltersUnlocked = 1;
+        smelting.recipeUnlocked[0] = true;
+        homebase.resourceDiscovered[30] = true;
         // Only raises the limit, so a higher value reached earlier is kept.
         if (homebase.maxAlloyUnlocked < 30) {homebase.maxAlloyUnlocked = 30; }
         // The timer is stopped before it is restarted, so only one smelt timer runs.
@@ -1107,6 +1109,7 @@ public class Projects : MonoBehaviour
         uiManager.topCraftButtonText.color = uiManager.whiteColor;
         uiManager.topCraftButton.interactable = true;
         crafting.smeltersUnlocked = 1;
+        crafting.recipeUnlocked[0] = true;
         // Resource 70 is marked discovered even when the limit is already higher.
         // CalculateMaxResources runs after that, so it sees the discovered flag.
         if (homebase.maxItemUnlocked < 70) {homebase.resourceDiscovered[70] = true; homebase.maxItemUnlocked = 70; }

@@ -103,11 +103,16 @@ public class SaveLoad : MonoBehaviour
         {
             Load();
         }
+        else
+        {
+            homebase.galaxyFoundedDate[0] = oldDate;
+        }
         Initialize();
         planets.StartPlanetMineFunction();
         planets.PlanetSpeedFunctionStart();
         CreditTimeAway();
         homebase.ResourceAutoSellFunctionStart();
+        Application.targetFrameRate = homebase.batterySaverBool ? 30 : 60;
         music.GameStartCheckIfMuted();
         sounds.GameStartCheckIfMuted();
         notifications.GameStartCheckNotificationsEnabled();
@@ -136,6 +141,7 @@ public class SaveLoad : MonoBehaviour
         prestige.PrestigeInitialization();
         managers.ManagersInitialization();
         colonize.ColonizeInitialization();
+        boosts.BoostsInitialization();
         planets.PlanetsInitialization();
         planets.AllPlanetCalcs();
         smelting.SmeltingInitialization();
@@ -171,15 +177,33 @@ public class SaveLoad : MonoBehaviour
     // The idle credit for the time since oldDate, capped by the max idle time.
     void CreditTimeAway()
     {
-        secondsSinceClose = Mathf.Min((float)(DateTime.Now - oldDate).TotalSeconds, homebase.maxIdleTime);
+        CreditIdleSeconds(Mathf.Min((float)(DateTime.Now - oldDate).TotalSeconds, homebase.maxIdleTime));
+    }
+
+    /// <summary>
+    /// Credits what the planets, ships, smelters and crafters do in the given seconds, then opens
+    /// the welcome-back panel (which stays shut during a time warp).
+    /// </summary>
+    public void CreditIdleSeconds(float seconds)
+    {
+        secondsSinceClose = seconds;
         idleReducerFraction = 1;
         for (int i = 0; i < idleNumberOfPlanetShipments.Length; i++)
         {
-            // Time left once the trip in flight at close had landed; each full trip after it is one more shipment.
+            // Time left once the trip in flight had landed; each full trip after it is one more shipment.
             float after = secondsSinceClose - (float)planets.timespanToCompleteTripCurrent[i].TotalSeconds;
             float trip = planets.secondsToCompleteTripTotal[i];
             idleNumberOfPlanetShipments[i] = (after >= 0 && trip > 0) ? 1 + Mathf.Floor(after / trip) : 0;
             idleProgressRemainder[i] = (after >= 0 && trip > 0) ? 1 - (after % trip) / trip : 0;
+        }
+        // ResourceBalanceCalc starts the timers of the unlocked smelters and crafters again.
+        if (projects.projectUnlockedBool[0])
+        {
+            smelting.StopSmeltFunctionTimer();
+        }
+        if (projects.projectUnlockedBool[2])
+        {
+            crafting.StopSmeltFunctionTimer();
         }
         planets.StartTrips();
         homebase.ResourceBalanceCalc();

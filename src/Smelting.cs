@@ -864,20 +864,18 @@ public class Smelting : MonoBehaviour
     /// </summary>
     public void OverdriveToggle()
     {
+        IntSelect.smelterSelectInt = 0;
+        uimanager.SmeltCancel();
         if(overdriveBool == false)
         {
             overdriveBool = true;
             overdriveImage.color = uimanager.greenColor;
-            IntSelect.smelterSelectInt = 0;
-            uimanager.SmeltCancel();
             overdriveActiveTextObject.SetActive(true);
         }
         else
         {
             overdriveBool = false;
             overdriveImage.color = uimanager.whiteColor;
-            IntSelect.smelterSelectInt = 0;
-            uimanager.SmeltCancel();
             overdriveActiveTextObject.SetActive(false);
         }
     }

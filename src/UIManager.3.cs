@@ -566,7 +566,7 @@ public partial class UIManager : MonoBehaviour
 					{
 						recipeCraftingTileButton[k].interactable = true;
 						recipeCraftingUnlockObject[k].SetActive(false);
-						for (int l = 0; l < smelting.ingredientsRequired[k]; l++)
+						for (int l = 0; l < crafting.ingredientsRequired[k]; l++)
 						{
 							recipeCraftResourceCountRequiredText0[k].text = crafting.ingredientCountRequired[k, 0].ToString("f0");
 							recipeCraftResourceCountRequiredText1[k].text = crafting.ingredientCountRequired[k, 1].ToString("f0");
