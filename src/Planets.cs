@@ -1091,8 +1091,8 @@ public class Planets: MonoBehaviour {
         // This divides out the same doubled game-speed factor applied above.
         speedVisible[c] = speed[c] / (gameSpeed * 2);
 
-        secondsToPlanet[i] = planetDistance[i] / speed[i];
-        secondsToCompleteTripTotal[i] = secondsToPlanet[i] * 2;
+        secondsToPlanet[c] = planetDistance[c] / speed[c];
+        secondsToCompleteTripTotal[c] = secondsToPlanet[c] * 2;
     }
 
     /// <summary>
@@ -2055,9 +2055,9 @@ public class Planets: MonoBehaviour {
     public void RecalculateSpecificRouteTimer() {
         // This reads secondsToCompleteTripLeft as last written by Timers, so it must run before
         // any code resets the trip.
-        tripPercentComplete[IntSelect.planetSelectInt] = (secondsToCompleteTripTotal[IntSelect.planetSelectInt] - secondsToCompleteTripLeft[IntSelect.planetSelectInt]) / secondsToCompleteTripTotal[IntSelect.planetSelectInt];
+        tripPercentComplete[IntSelect.planetSelectInt] = ((float)(tripEndDate[IntSelect.planetSelectInt] - tripStartDate[IntSelect.planetSelectInt]).TotalSeconds - secondsToCompleteTripLeft[IntSelect.planetSelectInt]) / (float)(tripEndDate[IntSelect.planetSelectInt] - tripStartDate[IntSelect.planetSelectInt]).TotalSeconds;
         newSecondsToCompleteTripTotal = planetDistance[IntSelect.planetSelectInt] / speed[IntSelect.planetSelectInt] * 2;
-        secondsToCompleteTripTotal[IntSelect.planetSelectInt] = newSecondsToCompleteTripTotal + ((secondsToCompleteTripTotal[IntSelect.planetSelectInt] - newSecondsToCompleteTripTotal) * tripPercentComplete[IntSelect.planetSelectInt]);
+        secondsToCompleteTripTotal[IntSelect.planetSelectInt] = newSecondsToCompleteTripTotal + (((float)(tripEndDate[IntSelect.planetSelectInt] - tripStartDate[IntSelect.planetSelectInt]).TotalSeconds - newSecondsToCompleteTripTotal) * tripPercentComplete[IntSelect.planetSelectInt]);
         // The start date is kept and only the end moves. This keeps tripPercentComplete
         // continuous.
         tripEndDate[IntSelect.planetSelectInt] = tripStartDate[IntSelect.planetSelectInt].AddSeconds(secondsToCompleteTripTotal[IntSelect.planetSelectInt]);

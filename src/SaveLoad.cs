@@ -143,6 +143,15 @@ public class SaveLoad : MonoBehaviour
         colonize.ColonizeInitialization();
         boosts.BoostsInitialization();
         planets.PlanetsInitialization();
+        // PlanetsInitialization sets the yields again, so the projects' first-priority bonuses go back on.
+        if (projects.projectUnlockedBool[58])
+        {
+            projects.ActivateTargetOreBonuses();
+        }
+        if (projects.projectUnlockedBool[65])
+        {
+            projects.ActivateAdvancedTargetOreBonuses();
+        }
         planets.AllPlanetCalcs();
         smelting.SmeltingInitialization();
         crafting.SmeltingInitialization();

@@ -709,6 +709,9 @@ public partial class UIManager : MonoBehaviour
         // count.
         homebase.planetsUnlocked++;
 
+        planets.l = IntSelect.planetSelectInt;
+        planets.SetDefaultPriority();
+
         // Projects 58 and 65 each add 15 to the yield of the first-priority resource, so with both
         // the bonus is 30. PlanetResourcePriorityChange0 to 2 move this bonus.
         if (projects.projectUnlockedBool[58] == true)
@@ -732,7 +735,6 @@ public partial class UIManager : MonoBehaviour
 
         planets.ChangeBeginningTimerAdjustment();
         planets.SinglePlanetCalc();
-        planets.l = IntSelect.planetSelectInt;
         planets.RestartTrip();
 
         // Must be set before the PlanetPanelOpen call below. Otherwise that call takes the unlock
@@ -747,7 +749,6 @@ public partial class UIManager : MonoBehaviour
         planetUnlockPriceObject[IntSelect.planetSelectInt].SetActive(false);
         spaceships.shipSliderObject[IntSelect.planetSelectInt].SetActive(true);
 
-        planets.SetDefaultPriority();
         // With the planet now unlocked, this opens its detail panel.
         PlanetPanelOpen();
 

@@ -18,6 +18,7 @@ public class SaveLoadTests
         UnlockPlanet(0);
         Engine.Get<Homebase>().darkMatter = 12;
         Engine.Get<Projects>().projectUnlockedBool[1] = true;
+        Engine.Get<Projects>().projectUnlockedBool[58] = true;
         Engine.Quit();
 
         Scene.Load(folder);
@@ -27,6 +28,7 @@ public class SaveLoadTests
         Assert.True(Engine.Get<Homebase>().gdprAcceptedBool);
         Assert.True(Engine.Get<Spaceships>().shipSliderObject[0].activeSelf);
         Assert.True(Engine.Get<UIManager>().planetObject[4].activeSelf);
+        Assert.Equal(115, Engine.Get<Planets>().planetResourceYield[0, 0]);
         Assert.Empty(Engine.Exceptions);
     }
 
