@@ -158,6 +158,7 @@ public class SaveLoad : MonoBehaviour
         tasks.TasksInitialization();
         market.MarketInitialization();
         achievements.AchievementInitialization();
+        uimanager.achievementStarsFill();
         uimanager.Initialization();
         homebase.PurchasesInitialization();
         if (projects.projectUnlockedBool[49])

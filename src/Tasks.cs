@@ -884,8 +884,8 @@ public class Tasks : MonoBehaviour
                     taskCurrentProgress[i] = homebase.resourceSoldValueTotal[30];
                 }else if(i == 36)
                 {
-                    // Any count of 1 or more completes "Build a 2nd smelter".
-                    if(smelting.smeltersUnlocked < 1)
+                    // The first smelter counts as 1, so a count of 2 completes "Build a 2nd smelter".
+                    if(smelting.smeltersUnlocked < 2)
                     {
                         taskCurrentProgress[i] = 0;
                     }else
