@@ -309,14 +309,17 @@ public class SaveLoad : MonoBehaviour
         cloudSaveOnStartPanelOpenBool = false;
     }
 
-    // The saved fields: public numbers, flags, texts and dates and their arrays, but no panel state.
+    // The saved fields: public numbers, flags, texts and dates and their arrays, but no panel state
+    // and none of the flags that the game works out again while it runs (the daily gift's check
+    // shows its button only when it finds the gift newly ready).
     static IEnumerable<FieldInfo> SavedFields(MonoBehaviour part)
     {
         return part.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f =>
         {
             Type type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
             return (type.IsPrimitive || type == typeof(string) || type == typeof(DateTime) || type == typeof(TimeSpan))
-                && !f.Name.Contains("Open") && !f.Name.Contains("Animating") && !f.Name.Contains("Initiated");
+                && !f.Name.Contains("Open") && !f.Name.Contains("Animating") && !f.Name.Contains("Initiated")
+                && f.Name != "dailyGiftReadyBool";
         });
     }
 
