@@ -125,9 +125,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 {
     public enum SavedGameRequestStatus
     {
-        Success,
-        InternalError,
-        BadInputError
+        Success
     }
 
     public enum SelectUIStatus
@@ -176,81 +174,34 @@ namespace GooglePlayGames.BasicApi.SavedGame
     /// </summary>
     internal sealed class FolderSavedGameClient : ISavedGameClient
     {
-        public const string FolderVariable = "CLOUD_SAVE_PATH";
-
         private static string Folder
         {
             get
             {
-                string folder = Environment.GetEnvironmentVariable(FolderVariable);
+                string folder = Environment.GetEnvironmentVariable("CLOUD_SAVE_PATH");
                 return string.IsNullOrEmpty(folder) ? Path.Combine(Application.persistentDataPath, "cloud") : folder;
             }
-        }
-
-        private static bool IsValidName(string filename)
-        {
-            return !string.IsNullOrEmpty(filename) && filename.IndexOfAny(Path.GetInvalidFileNameChars()) < 0
-                && filename != "." && filename != "..";
         }
 
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source,
             ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            if (!IsValidName(filename))
-            {
-                callback(SavedGameRequestStatus.BadInputError, null);
-                return;
-            }
             callback(SavedGameRequestStatus.Success, new Metadata(filename));
         }
 
         /// <summary>Answers null data when the save has never been written.</summary>
         public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
         {
-            if (metadata == null || !IsValidName(metadata.Filename))
-            {
-                completedCallback(SavedGameRequestStatus.BadInputError, null);
-                return;
-            }
-            byte[] data;
-            try
-            {
-                string path = Path.Combine(Folder, metadata.Filename);
-                data = File.Exists(path) ? File.ReadAllBytes(path) : null;
-            }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-            {
-                Debug.LogWarning("Cloud read failed: " + e.Message);
-                completedCallback(SavedGameRequestStatus.InternalError, null);
-                return;
-            }
-            completedCallback(SavedGameRequestStatus.Success, data);
+            string path = Path.Combine(Folder, metadata.Filename);
+            completedCallback(SavedGameRequestStatus.Success, File.Exists(path) ? File.ReadAllBytes(path) : null);
         }
 
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData,
             Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            if (metadata == null || !IsValidName(metadata.Filename) || updatedBinaryData == null)
-            {
-                callback(SavedGameRequestStatus.BadInputError, null);
-                return;
-            }
-            try
-            {
-                string folder = Folder;
-                Directory.CreateDirectory(folder);
-                string path = Path.Combine(folder, metadata.Filename);
-                string temp = path + ".tmp";
-                File.WriteAllBytes(temp, updatedBinaryData);
-                File.Move(temp, path, true);
-            }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-            {
-                Debug.LogWarning("Cloud write failed: " + e.Message);
-                callback(SavedGameRequestStatus.InternalError, null);
-                return;
-            }
-            callback(SavedGameRequestStatus.Success, new Metadata(metadata.Filename));
+            Directory.CreateDirectory(Folder);
+            File.WriteAllBytes(Path.Combine(Folder, metadata.Filename), updatedBinaryData);
+            callback(SavedGameRequestStatus.Success, metadata);
         }
 
         /// <summary>Picks the save named by uiTitle.</summary>
