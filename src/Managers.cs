@@ -983,6 +983,7 @@ public class Managers : MonoBehaviour
 
             planets.managerAssignedBool[IntSelect.planetSelectInt] = true;
             planets.managerAssignedInt[IntSelect.planetSelectInt] = IntSelect.managerSelectInt;
+            managerPlanetInt[IntSelect.managerSelectInt] = IntSelect.planetSelectInt;
             managerActiveBool[IntSelect.managerSelectInt] = true;
 
             // Recounted after the assignment flag is set, so currentSlots includes this planet.

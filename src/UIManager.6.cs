@@ -982,7 +982,7 @@ public partial class UIManager : MonoBehaviour {
 	{
 		sounds.Sound0();
 		// Uses the manager assigned to the selected planet as the promote target.
-		IntSelect.managerPromoteSelectInt = planets.managerAssignedInt[IntSelect.planetSelectInt];
+		IntSelect.managerSelectInt = planets.managerAssignedInt[IntSelect.planetSelectInt];
 		ManagerPromotePanelOpen();
 	}
 
