@@ -11,8 +11,7 @@ public class BeaconTests
         Engine.Get<Homebase>().cash = 1e9f;
         foreach (int planet in new[] { 0, 4 })
         {
-            IntSelect.PlanetSelect(planet);
-            uiManager.PlanetPanelOpen();
+            Scene.TapPlanet(planet);
             uiManager.PlanetPanelClose();
         }
         // Each unlock changes the early game speed but recalculates only the planet bought.

@@ -19,8 +19,7 @@ public class BoostsTests
         homebase = Engine.Get<Homebase>();
         planets = Engine.Get<Planets>();
         uimanager = Engine.Get<UIManager>();
-        IntSelect.PlanetSelect(0);
-        uimanager.PlanetPanelOpen();
+        Scene.TapPlanet(0);
         uimanager.PlanetPanelClose();
         Engine.Run(1);
     }
@@ -171,12 +170,10 @@ public class BoostsTests
     {
         homebase.darkMatter = 100;
         boosts.PlanetBoostSelect();
-        IntSelect.PlanetSelect(5);
-        uimanager.PlanetPanelOpen();
+        Scene.TapPlanet(5);
         Assert.False(boosts.planetBoostActive);
         Assert.True(boosts.planetBoostSelectActive);
-        IntSelect.PlanetSelect(0);
-        uimanager.PlanetPanelOpen();
+        Scene.TapPlanet(0);
         boosts.PlanetBoostSelect();
         boosts.ProductionBoostStart();
 

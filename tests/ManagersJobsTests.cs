@@ -13,8 +13,7 @@ public class ManagersJobsTests
         Engine.Get<Homebase>().cash = 1e6f;
         foreach (int planet in new[] { 0, 1 })
         {
-            IntSelect.PlanetSelect(planet);
-            ui.PlanetPanelOpen();
+            Scene.TapPlanet(planet);
             ui.PlanetPanelClose();
         }
         // Each unlock changes the early game speed but recalculates only the planet bought.
@@ -22,8 +21,7 @@ public class ManagersJobsTests
         ui.CheatAddAllResources();
         IntSelect.ProjectSelect(15);
         Engine.Get<Projects>().ProjectUnlock();
-        IntSelect.PlanetSelect(0);
-        ui.PlanetPanelOpen();
+        Scene.TapPlanet(0);
         ui.ManagerPanelOpen();
         return Engine.Get<Managers>();
     }
@@ -41,8 +39,7 @@ public class ManagersJobsTests
         UIManager ui = Engine.Get<UIManager>();
         ui.ManagerPanelClose();
         ui.PlanetPanelClose();
-        IntSelect.PlanetSelect(planet);
-        ui.PlanetPanelOpen();
+        Scene.TapPlanet(planet);
         ui.ManagerPanelOpen();
     }
 
@@ -415,21 +412,18 @@ public class ManagersJobsTests
         Planets planets = Engine.Get<Planets>();
         Engine.Get<Homebase>().cash = 1e6f;
         ui.CheatAddAllResources();
-        IntSelect.PlanetSelect(0);
-        ui.PlanetPanelOpen();
+        Scene.TapPlanet(0);
         IntSelect.ProjectSelect(21);
         Engine.Get<Projects>().ProjectUnlock();
         for (int planet = 0; planet < count; planet++)
         {
             ui.PlanetPanelClose();
-            IntSelect.PlanetSelect(planet);
-            ui.PlanetPanelOpen();
+            Scene.TapPlanet(planet);
             planets.MiningSpeedUpgrade();
             planets.MiningSpeedUpgrade();
         }
         ui.PlanetPanelClose();
-        IntSelect.PlanetSelect(0);
-        ui.PlanetPanelOpen();
+        Scene.TapPlanet(0);
         return Engine.Get<Colonize>();
     }
 
@@ -483,8 +477,7 @@ public class ManagersJobsTests
         ui.ColonizePanelClose();
 
         ui.PlanetPanelClose();
-        IntSelect.PlanetSelect(3);
-        ui.PlanetPanelOpen();
+        Scene.TapPlanet(3);
         Assert.False(colonize.planetPanelColonizeButtonObject.activeSelf);
         ColonyRequests(1);
         colonize = Engine.Get<Colonize>();

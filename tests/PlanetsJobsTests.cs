@@ -18,14 +18,9 @@ public class PlanetsJobsTests
         homebase = Engine.Get<Homebase>();
         planets = Engine.Get<Planets>();
         uimanager = Engine.Get<UIManager>();
-        TapPlanet(0);
+        Scene.TapPlanet(0);
     }
 
-    void TapPlanet(int planet)
-    {
-        IntSelect.PlanetSelect(planet);
-        uimanager.PlanetPanelOpen();
-    }
 
     void TapResource(int resource)
     {
@@ -46,7 +41,7 @@ public class PlanetsJobsTests
     public void PlanetsMineTheirOresIntoTheirStock()
     {
         homebase.cash = 1000;
-        TapPlanet(1);
+        Scene.TapPlanet(1);
 
         Engine.Run(1f);
 
@@ -100,7 +95,7 @@ public class PlanetsJobsTests
     public void InRatesAddUpWhatEachPlanetShipsHome()
     {
         homebase.cash = 1000;
-        TapPlanet(1);
+        Scene.TapPlanet(1);
 
         Engine.Run(2.1f);
 
@@ -128,7 +123,7 @@ public class PlanetsJobsTests
     public void ASecondPlanetsTileUnlocksItOnceCashCoversItsPrice()
     {
         homebase.cash = 250;
-        TapPlanet(1);
+        Scene.TapPlanet(1);
 
         Assert.True(planets.planetUnlocked[1]);
         Assert.Equal(50, homebase.cash);
@@ -145,8 +140,8 @@ public class PlanetsJobsTests
     public void ThePlanetPanelsArrowsSkipLockedPlanets()
     {
         homebase.cash = 1000;
-        TapPlanet(2);
-        TapPlanet(0);
+        Scene.TapPlanet(2);
+        Scene.TapPlanet(0);
         Assert.True(uimanager.planetPanelLeftArrowObject.activeSelf);
 
         uimanager.PlanetRightArrow();
@@ -179,7 +174,7 @@ public class PlanetsJobsTests
     public void ShipSpeedUpgradeRescalesTheRestOfTheTripInFlight()
     {
         homebase.cash = 1000;
-        TapPlanet(1);
+        Scene.TapPlanet(1);
         float old = planets.secondsToCompleteTripTotal[1];
         Fly(1, old / 2);
 
@@ -211,7 +206,7 @@ public class PlanetsJobsTests
     {
         Engine.Get<Projects>().projectUnlockedBool[8] = true;
         homebase.cash = 1000;
-        TapPlanet(1);
+        Scene.TapPlanet(1);
         Assert.True(uimanager.priorityCheckboxStar[1].activeSelf);
 
         uimanager.PlanetResourcePriorityChange0();
@@ -231,7 +226,7 @@ public class PlanetsJobsTests
     public void TheResourcePanelShowsTheTappedTileAndItsSlider()
     {
         homebase.cash = 1000;
-        TapPlanet(1);
+        Scene.TapPlanet(1);
         homebase.resourceCount[1] = 10;
         uimanager.ResourcePanelOpen();
         TapResource(1);
@@ -312,12 +307,12 @@ public class PlanetsJobsTests
     [Fact]
     public void TapsAndUpgradesAreRefusedWithoutEnoughCash()
     {
-        TapPlanet(1);
+        Scene.TapPlanet(1);
         Assert.False(planets.planetUnlocked[1]);
         Assert.Equal(99, homebase.cash);
 
         homebase.cash = 4;
-        TapPlanet(0);
+        Scene.TapPlanet(0);
         planets.MiningSpeedUpgrade();
         planets.TravelSpeedUgrade();
         planets.CargoUgrade();
@@ -333,11 +328,11 @@ public class PlanetsJobsTests
     public void RecalculatingAPlanetGivesItsOwnTripTimeTheNewGameSpeed()
     {
         homebase.cash = 1000;
-        TapPlanet(1);
-        TapPlanet(2);
+        Scene.TapPlanet(1);
+        Scene.TapPlanet(2);
         Assert.Equal(2.2f, planets.gameSpeed);
 
-        TapPlanet(1);
+        Scene.TapPlanet(1);
 
         Assert.Equal(2 * planets.planetDistance[1] / planets.speed[1], planets.secondsToCompleteTripTotal[1], 4);
     }
@@ -346,7 +341,7 @@ public class PlanetsJobsTests
     public void ShippingLimitedPlanetsGiveTheirCapacityToTheFirstPriority()
     {
         homebase.cash = 10000;
-        TapPlanet(1);
+        Scene.TapPlanet(1);
         for (int i = 0; i < 12; i++)
         {
             planets.MiningSpeedUpgrade();
@@ -364,7 +359,7 @@ public class PlanetsJobsTests
         Engine.Get<Projects>().projectUnlockedBool[8] = true;
         Engine.Get<Projects>().projectUnlockedBool[58] = true;
         homebase.cash = 1000;
-        TapPlanet(1);
+        Scene.TapPlanet(1);
         Assert.Equal(35, planets.planetResourceYield[1, 1]);
 
         uimanager.PlanetResourcePriorityChange0();

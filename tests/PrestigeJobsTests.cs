@@ -6,11 +6,6 @@ using Xunit;
 
 public class PrestigeJobsTests
 {
-    static void UnlockPlanet(int planet)
-    {
-        IntSelect.PlanetSelect(planet);
-        Engine.Get<UIManager>().PlanetPanelOpen();
-    }
 
     // The galaxy is worth value in cash; the sell panel is opened from the bottom bar and the sale confirmed.
     static void SellGalaxy(float value)
@@ -53,11 +48,6 @@ public class PrestigeJobsTests
         return challenge;
     }
 
-    static void Back()
-    {
-        Input.PressKey(KeyCode.Escape);
-        Engine.Frame(0.05f);
-    }
 
     // G1
     [Fact]
@@ -138,7 +128,7 @@ public class PrestigeJobsTests
         Homebase homebase = Engine.Get<Homebase>();
         Prestige prestige = Engine.Get<Prestige>();
         UIManager uiManager = Engine.Get<UIManager>();
-        UnlockPlanet(0);
+        Scene.TapPlanet(0);
         float mine = Engine.Get<Planets>().miningSpeed[0];
         homebase.prestigeCurrency = 10;
         uiManager.PrestigeRewardPanelOpen();
@@ -197,7 +187,7 @@ public class PrestigeJobsTests
         Homebase homebase = Engine.Get<Homebase>();
         Prestige prestige = Engine.Get<Prestige>();
         UIManager uiManager = Engine.Get<UIManager>();
-        UnlockPlanet(0);
+        Scene.TapPlanet(0);
         homebase.prestigeCurrency = 20;
         uiManager.PrestigeRewardPanelOpen();
         BuildRoomOnTile(0);
@@ -217,7 +207,7 @@ public class PrestigeJobsTests
         Assert.Equal("40", prestige.roomDetailMaxLevel.text);
         Assert.Equal("+.15", prestige.roomDetailBenefitPerUpgrade.text);
         Assert.Equal("Mine rate x1.40", prestige.roomDetailBenefit.text);
-        Back();
+        Scene.Back();
         Assert.False(prestige.roomDetailPanel.activeSelf);
         Assert.True(uiManager.prestigeRewardPanel.activeSelf);
     }
@@ -288,7 +278,7 @@ public class PrestigeJobsTests
         Assert.True(challenge.challengeDoubleCreditsButton.interactable);
         challenge.ChallengeStartAreYouSureOpen();
         challenge.DoubleCreditsPanelOpen();
-        Back();
+        Scene.Back();
         Assert.False(challenge.doubleCreditsPanel.activeSelf);
         Assert.True(challenge.challengeStartAreYouSurePanel.activeSelf);
         Assert.False(challenge.doubleCreditsBool);

@@ -14,8 +14,7 @@ public class ProjectsJobsTests
         ui.CheatCash1000();
         for (int p = 0; p < planetCount; p++)
         {
-            IntSelect.PlanetSelect(p);
-            ui.PlanetPanelOpen();
+            Scene.TapPlanet(p);
             ui.PlanetPanelClose();
         }
         return ui;
@@ -250,8 +249,7 @@ public class ProjectsJobsTests
         Assert.True(Engine.Get<Beacon>().beaconObject.activeSelf);
         Assert.True(Engine.Get<Beacon>().beaconUnlockedOnceBool && Engine.Get<Beacon>().helpArrow.activeSelf);
 
-        IntSelect.PlanetSelect(0);
-        ui.PlanetPanelOpen();
+        Scene.TapPlanet(0);
         Assert.True(ui.managerPlanetGroupObject.activeSelf);
     }
 

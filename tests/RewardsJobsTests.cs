@@ -29,8 +29,7 @@ public class RewardsJobsTests
         Engine.Get<Homebase>().cash = 1e12f;
         for (int planet = 0; planet < count; planet++)
         {
-            IntSelect.PlanetSelect(planet);
-            uiManager.PlanetPanelOpen();
+            Scene.TapPlanet(planet);
             uiManager.PlanetPanelClose();
         }
     }

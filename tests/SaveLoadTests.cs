@@ -4,18 +4,13 @@ using Xunit;
 
 public class SaveLoadTests
 {
-    static void UnlockPlanet(int planet)
-    {
-        IntSelect.PlanetSelect(planet);
-        Engine.Get<UIManager>().PlanetPanelOpen();
-    }
 
     [Fact]
     public void QuittingSavesAndTheNextStartLoadsTheProgress()
     {
         string folder = Scene.Load();
         Engine.Get<Homebase>().GDPRAccept();
-        UnlockPlanet(0);
+        Scene.TapPlanet(0);
         Engine.Get<Homebase>().darkMatter = 12;
         Engine.Get<Projects>().projectUnlockedBool[1] = true;
         Engine.Get<Projects>().projectUnlockedBool[58] = true;
@@ -36,7 +31,7 @@ public class SaveLoadTests
     public void TimeAwayCreditsThePlanetsShipmentsUpToTheMaxIdleTime()
     {
         Scene.Load();
-        UnlockPlanet(0);
+        Scene.TapPlanet(0);
         SaveLoad saveLoad = Engine.Get<SaveLoad>();
         Homebase homebase = Engine.Get<Homebase>();
         Engine.Pause(true);
@@ -57,7 +52,7 @@ public class SaveLoadTests
         Scene.Load();
         Homebase homebase = Engine.Get<Homebase>();
         Prestige prestige = Engine.Get<Prestige>();
-        UnlockPlanet(0);
+        Scene.TapPlanet(0);
         homebase.darkMatter = 30;
         homebase.resourceGatheredTotal[0] = 500;
         prestige.prestigePointsGalaxyCurrent = 4;

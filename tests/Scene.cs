@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using EngineHost;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,5 +15,19 @@ static class Scene
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
         Engine.LoadScene(typeof(Glow).Assembly, Path.Combine(AppContext.BaseDirectory, "scene.txt"));
         return dataPath;
+    }
+
+    /// <summary>A tap on a planet's tile: it unlocks a locked planet that the cash covers, else opens its panel.</summary>
+    public static void TapPlanet(int planet)
+    {
+        IntSelect.PlanetSelect(planet);
+        Engine.Get<UIManager>().PlanetPanelOpen();
+    }
+
+    /// <summary>A press of the back key, which the next frame reads.</summary>
+    public static void Back()
+    {
+        Input.PressKey(KeyCode.Escape);
+        Engine.Frame(0.02f);
     }
 }

@@ -7,17 +7,7 @@ using Xunit;
 /// <summary>Start-up consent, tutorial, settings, help and links, rate prompt, stats, zoom, back button, exit and the dev panel.</summary>
 public class SettingsJobsTests
 {
-    static void UnlockPlanet(int planet)
-    {
-        IntSelect.PlanetSelect(planet);
-        Engine.Get<UIManager>().PlanetPanelOpen();
-    }
 
-    static void Back()
-    {
-        Input.PressKey(KeyCode.Escape);
-        Engine.Frame(0.02f);
-    }
 
     // U1
     [Fact]
@@ -54,7 +44,7 @@ public class SettingsJobsTests
         Engine.Run(15f);
         Assert.Equal(1, dialogue.currentTextInt);
         dialogue.Tutorial2();
-        UnlockPlanet(0);
+        Scene.TapPlanet(0);
         Assert.Equal(2, dialogue.currentTextInt);
         Assert.True(Engine.Get<UIManager>().homePlanetButton.interactable);
 
@@ -84,7 +74,7 @@ public class SettingsJobsTests
         Engine.Run(4f);
         dialogue.Tutorial4();
         Assert.Equal(dialogue.textString[6], dialogue.dialogueText.text);
-        UnlockPlanet(0);
+        Scene.TapPlanet(0);
         dialogue.Tutorial2();
         Assert.False(dialogue.tutorialCompleteBool1);
         Assert.Equal(6, dialogue.currentTextInt);
@@ -186,10 +176,10 @@ public class SettingsJobsTests
         Engine.Get<UIManager>().CheatCashBil();
         for (int i = 0; i < 7; i++)
         {
-            UnlockPlanet(i);
+            Scene.TapPlanet(i);
         }
 
-        Back();
+        Scene.Back();
         Engine.Run(7.1f);
         Assert.True(homebase.ratePanel.activeSelf);
         homebase.RateGameYes();
@@ -207,9 +197,9 @@ public class SettingsJobsTests
         Engine.Get<UIManager>().CheatCashBil();
         for (int i = 0; i < 6; i++)
         {
-            UnlockPlanet(i);
+            Scene.TapPlanet(i);
         }
-        Back();
+        Scene.Back();
         Engine.Run(8f);
         Assert.False(homebase.ratePanel.activeSelf);
 
@@ -230,7 +220,7 @@ public class SettingsJobsTests
     {
         Scene.Load();
         UIManager uimanager = Engine.Get<UIManager>();
-        UnlockPlanet(0);
+        Scene.TapPlanet(0);
         Engine.Get<Prestige>().SellGalaxyButtonFunction();
 
         uimanager.StatsPanelOpen();
@@ -305,13 +295,13 @@ public class SettingsJobsTests
             uimanager.creditsPanel, uimanager.managerSlotsPanel };
         for (int i = 0; i < order.Length; i++)
         {
-            Back();
+            Scene.Back();
             Assert.False(order[i].activeSelf);
             Assert.All(order.Skip(i + 1), panel => Assert.True(panel.activeSelf));
         }
         Assert.False(Engine.Get<Tooltips>().tooltipObject.activeSelf);
         Assert.False(uimanager.exitScreen.activeSelf);
-        Back();
+        Scene.Back();
         Assert.True(uimanager.exitScreen.activeSelf);
     }
 
@@ -323,12 +313,12 @@ public class SettingsJobsTests
         Homebase homebase = Engine.Get<Homebase>();
         uimanager.StorePanelOpen();
         homebase.daughtershipTeleportInReadyBool = true;
-        Back();
+        Scene.Back();
         Assert.False(homebase.daughtershipTeleportInReadyBool);
 
         uimanager.starterPackAdActivateOnNextCloseBool = true;
         uimanager.DailyGiftPanelOpen();
-        Back();
+        Scene.Back();
         Engine.Run(2.1f);
 
         Assert.False(uimanager.dailyGiftPanel.activeSelf);
@@ -342,12 +332,12 @@ public class SettingsJobsTests
     {
         Scene.Load();
         UIManager uimanager = Engine.Get<UIManager>();
-        Back();
+        Scene.Back();
         Assert.True(uimanager.exitScreen.activeSelf);
         uimanager.ExitScreenClose();
         Assert.False(uimanager.exitScreen.activeSelf);
 
-        Back();
+        Scene.Back();
         uimanager.ExitGame();
 
         Assert.True(Application.quitRequested);
@@ -386,7 +376,7 @@ public class SettingsJobsTests
     {
         Scene.Load();
         Planets planets = Engine.Get<Planets>();
-        UnlockPlanet(0);
+        Scene.TapPlanet(0);
         float visible = planets.miningSpeedVisible[0];
 
         planets.GameSpeed8x();

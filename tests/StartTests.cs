@@ -13,8 +13,7 @@ public class StartTests
         float price = planets.planetUnlockPrice[0];
         float cash = homebase.cash;
 
-        IntSelect.PlanetSelect(0);
-        Engine.Get<UIManager>().PlanetPanelOpen();
+        Scene.TapPlanet(0);
         Engine.Run(1f);
 
         Assert.Equal(cash - price, homebase.cash);

@@ -37,8 +37,7 @@ public class StartUpJobsTests
     public void ResettingDeletesTheSaveAndStartsANewGame()
     {
         string folder = Scene.Load();
-        IntSelect.PlanetSelect(0);
-        Engine.Get<UIManager>().PlanetPanelOpen();
+        Scene.TapPlanet(0);
         Engine.Pause(true);
         Assert.True(File.Exists(Path.Combine(folder, "save.json")));
 
