@@ -62,14 +62,9 @@ public class Boosts : MonoBehaviour
 
     public WaitForSeconds timer = new WaitForSeconds(1f);
 
+    // The bonus arrays are set to 1 by BoostsInitialization, which the start runs before any rate.
     void Awake()
     {
-        for (int i = 0; i < boostMiningSpeedBonus.Length; i++)
-        {
-            boostMiningSpeedBonus[i] = 1;
-            boostShipSpeedBonus[i] = 1;
-            boostCargoBonus[i] = 1;
-        }
         // Dark matter prices. The daily gift gives a free planet boost on day 2 (between 10 and
         // 20 dark matter) and a free time warp on day 6 (between 30 and 50).
         boostCost[0] = 40;

@@ -19,6 +19,7 @@ namespace EngineHost
 
         static readonly List<MonoBehaviour> components = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static float fixedTime;
         static Assembly loadedGame;
         static string loadedSceneFile;
@@ -155,7 +156,12 @@ namespace EngineHost
         {
             foreach (MonoBehaviour component in components.ToArray())
             {
-                MethodInfo method = component.GetType().GetMethod(message, AnyInstance, null, args.Select(a => a.GetType()).ToArray(), null);
+                // Looked up once per class and message, as Update and FixedUpdate are sent every frame.
+                if (!messages.TryGetValue((component.GetType(), message), out MethodInfo method))
+                {
+                    method = component.GetType().GetMethod(message, AnyInstance, null, args.Select(a => a.GetType()).ToArray(), null);
+                    messages[(component.GetType(), message)] = method;
+                }
                 if (method == null || (!component.enabled && message.EndsWith("Update")))
                 {
                     continue;
