@@ -4,6 +4,7 @@
 //   slide Class.field N     moves a Slider to N (0 to 1), as a drag does
 //   back                    presses the back key
 //   wait N                  runs N seconds of frames
+//   pause, resume           sends the app to the background (no frames run there) and back
 //   quit                    quits as the app would (the end of the input quits too)
 // After each line it prints each Text that changed and each panel shown or hidden.
 using System;
@@ -24,6 +25,7 @@ static class Program
     static readonly Dictionary<UnityEngine.Object, string> screen = new Dictionary<UnityEngine.Object, string>();
     static readonly Stopwatch clock = Stopwatch.StartNew();
     static double lastFrame;
+    static bool paused;
 
     static void Main()
     {
@@ -65,7 +67,10 @@ static class Program
     static void Frame()
     {
         double now = clock.Elapsed.TotalSeconds;
-        Engine.Frame((float)Math.Min(now - lastFrame, 0.1));
+        if (!paused)
+        {
+            Engine.Frame((float)Math.Min(now - lastFrame, 0.1));
+        }
         lastFrame = now;
     }
 
@@ -81,6 +86,11 @@ static class Program
             if (words[0] == "back")
             {
                 Input.PressKey(KeyCode.Escape);
+            }
+            else if (words[0] == "pause" || words[0] == "resume")
+            {
+                paused = words[0] == "pause";
+                Engine.Pause(paused);
             }
             else if (words[0] == "wait")
             {

@@ -82,7 +82,9 @@ public class SaveLoad : MonoBehaviour
         "Colonize.planetColonyLevel", "Colonize.planetColonyLevelAvailable", "Colonize.mineBonusCount", "Colonize.speedBonusCount",
         "Colonize.cargoBonusCount", "Colonize.requestReady", "Colonize.rewardReady", "Colonize.colonizeUpgradeThisGalaxyCount",
         "Colonize.colonizeAvailableRequests",
-        "Managers.managerPlanetInt", "Managers.managerActiveBool", "Managers.managersCurrentlyAssigned" };
+        "Managers.managerPlanetInt", "Managers.managerActiveBool", "Managers.managersCurrentlyAssigned",
+        "Market.marketChangesInt", "Market.marketCurrentEventStartTime", "Market.marketResourceChangeBool", "Market.marketResourceInt",
+        "Market.marketResourceBonusAmount", "Market.marketResourceDemandInt" };
 
     static readonly JsonSerializerOptions json = new JsonSerializerOptions { NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowNamedFloatingPointLiterals };
     byte[] newGalaxy;
@@ -255,6 +257,11 @@ public class SaveLoad : MonoBehaviour
     public void Load()
     {
         byte[] bytes = cloudLoadInProgressBool ? byteDataToLoad : File.ReadAllBytes(SavePath);
+        // An empty cloud slot leaves nothing to load.
+        if (bytes == null || bytes.Length == 0)
+        {
+            return;
+        }
         Apply(bytes, null);
     }
 
@@ -263,7 +270,13 @@ public class SaveLoad : MonoBehaviour
     /// </summary>
     public void SellGalaxy()
     {
+        // The market ends with the galaxy (MarketInitialization starts it again from six planets):
+        // its arrows and button go, and its prices go back to base once its fields are reset.
+        market.MarketChangeCheckerStop();
+        market.ResourceValuesBackToNormal();
+        uimanager.upperMarketButtonObject.SetActive(false);
         Apply(newGalaxy, galaxyFields);
+        homebase.CalculateResourceActualValueAllActiveEver();
         // The initialisations start these checkers again.
         planets.StopCoroutine("ResourceRealShippingPlanetCalc");
         tasks.StopCoroutine("CheckTasksProgressFunction");

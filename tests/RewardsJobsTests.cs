@@ -221,6 +221,33 @@ public class RewardsJobsTests
         Assert.Equal(market.marketChangesInt[1] == 0, uiManager.marketUpcomingNoChangesTextObject.activeSelf);
     }
 
+    [Fact]
+    public void SellingTheGalaxyEndsItsMarketAndTheSaveKeepsNoneOfIt()
+    {
+        UnlockPlanets(6);
+        Market market = Engine.Get<Market>();
+        int resource = market.marketResourceInt[0, 0];
+        UIManager uiManager = Engine.Get<UIManager>();
+        uiManager.PrestigeRewardPanelOpen();
+        uiManager.PrestigePanelOpen();
+        Engine.Get<Prestige>().PrestigePanelConfirmOpen();
+        Engine.Get<Prestige>().SellGalaxyButtonFunction();
+
+        for (int start = 0; start < 2; start++)
+        {
+            market = Engine.Get<Market>();
+            uiManager = Engine.Get<UIManager>();
+            Homebase homebase = Engine.Get<Homebase>();
+            Assert.False(uiManager.upperMarketButtonObject.activeSelf);
+            Assert.False(uiManager.resourcePanelArrowObject[resource].activeSelf);
+            Assert.Equal(homebase.resourceBaseValue[resource], homebase.resourceActualValue[resource]);
+            Assert.Equal(new[] { 0, 0 }, market.marketChangesInt);
+            Assert.DoesNotContain(true, market.marketResourceChangeBool);
+            Engine.Quit();
+            Scene.Load(UnityEngine.Application.persistentDataPath);
+        }
+    }
+
     // ---------------------------------------------------------------- asteroids (H11, P11)
 
     [Fact]

@@ -115,6 +115,20 @@ public class ServicesJobsTests
     }
 
     [Fact]
+    public void LoadingAnEmptyCloudSlotLeavesTheGameAsItWas()
+    {
+        Scene.Load();
+        Engine.Get<Homebase>().cash = 5000;
+        GPG_CloudSaveSystem cloud = Engine.Get<GPG_CloudSaveSystem>();
+
+        cloud.LoadFromCloud();
+
+        Assert.Equal(5000f, Engine.Get<Homebase>().cash);
+        Assert.False(cloud.m_loading);
+        Assert.False(Engine.Get<SaveLoad>().cloudLoadInProgressBool);
+    }
+
+    [Fact]
     public void TheAutosaveUploadsOnlyWhenTheCloudIsBehind()
     {
         string folder = Scene.Load();
