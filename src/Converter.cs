@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// three significant digits cut (not rounded) and a suffix per power of 1000: K, M, B, T,
 /// q (quadrillion), Q (quintillion), s, S, O, N, D, U; past U, "1.23e39". So 1500 is "1.5K" and
 /// 123456789 is "123M". decimals shows small values to two decimals ("1.2"), as ore prices under
-/// 10 need; full writes the whole number with separators ("1,234,567") instead of a suffix.
+/// 10 need.
 /// </summary>
 public class Converter
 {
@@ -21,20 +21,19 @@ public class Converter
     // A float goes through its shortest text, so 1e15f counts as 1q, not 999.99T.
     public string GetNumberIntoString(float value, bool decimals = false, bool full = false)
     {
-        return Format(double.Parse(value.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture), decimals, full);
+        return Format(double.Parse(value.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture), decimals);
     }
 
     public string GetNumberIntoStringDouble(double value)
     {
-        return Format(value, false, false);
+        return Format(value, false);
     }
 
-    string Format(double value, bool decimals, bool full)
+    string Format(double value, bool decimals)
     {
         if (double.IsNaN(value) || double.IsInfinity(value)) { return value.ToString(CultureInfo.InvariantCulture); }
         string sign = value < 0 ? "-" : "";
         double a = Math.Abs(value);
-        if (full) { return sign + Math.Floor(a).ToString("#,0", CultureInfo.InvariantCulture); }
         if (a < 1000) { return sign + (decimals ? a.ToString("0.##", CultureInfo.InvariantCulture) : Math.Floor(a).ToString(CultureInfo.InvariantCulture)); }
         int k = (int)Math.Floor(Math.Log10(a) / 3);
         double m = a / Math.Pow(1000, k);

@@ -25,8 +25,6 @@ namespace EngineHost
         static string loadedSceneFile;
         static bool reloadPending;
 
-        /// <summary>The game's components, one each, in the order they were started.</summary>
-        public static IReadOnlyList<MonoBehaviour> Components => components;
         /// <summary>The blank engine objects the scene made for the components' fields.</summary>
         public static readonly List<UnityEngine.Object> Objects = new List<UnityEngine.Object>();
         /// <summary>Exceptions thrown by the game's code on the frame loop (each one is also logged).</summary>

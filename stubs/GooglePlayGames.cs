@@ -130,8 +130,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     public enum SelectUIStatus
     {
-        SavedGameSelected,
-        UserClosedUI
+        SavedGameSelected
     }
 
     public interface ISavedGameMetadata

@@ -13,38 +13,27 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ProductUnavailable,
-        UserCancelled,
-        PaymentDeclined,
-        Unknown
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, ProductType type)
+        public ProductDefinition(string id)
         {
             this.id = id;
             storeSpecificId = id;
-            this.type = type;
         }
 
         public string id { get; }
         public string storeSpecificId { get; }
-        public ProductType type { get; }
     }
 
     public class Product
@@ -106,7 +95,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -181,10 +170,6 @@ namespace UnityEngine.Purchasing.Security
 
     public class IAPSecurityException : Exception
     {
-        public IAPSecurityException()
-        {
-        }
-
         public IAPSecurityException(string message) : base(message)
         {
         }

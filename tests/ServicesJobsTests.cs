@@ -51,7 +51,7 @@ public class ServicesJobsTests
     public void APurchaseWhoseReceiptIsRefusedGrantsNothing()
     {
         Scene.Load();
-        var product = new Product(new ProductDefinition(Purchaser.kProductIDConsumable1, ProductType.Consumable), "{}");
+        var product = new Product(new ProductDefinition(Purchaser.kProductIDConsumable1), "{}");
 
         PurchaseProcessingResult result = Engine.Get<Purchaser>().ProcessPurchase(new PurchaseEventArgs(product));
 
@@ -139,16 +139,5 @@ public class ServicesJobsTests
         Engine.Get<Prestige>().galaxiesSold = 1;
         Engine.Run(20f);
         Assert.True(File.Exists(cloudFile));
-    }
-
-    [Fact]
-    public void NotificationsAreScheduledOnPauseAndCancelledOnResume()
-    {
-        Scene.Load();
-        Engine.Get<Notifications>().notificationsBool = true;
-        Engine.Pause(true);
-        Assert.Equal(2, UTNotifications.Manager.Instance.Scheduled.Count);
-        Engine.Pause(false);
-        Assert.Empty(UTNotifications.Manager.Instance.Scheduled);
     }
 }

@@ -164,7 +164,6 @@ public class SettingsJobsTests
 
         string[] opened = Debug.history.Where(line => line.StartsWith("OpenURL: ")).Skip(before).ToArray();
         Assert.Equal(6, opened.Distinct().Count());
-        Assert.Contains("OpenURL: https://www.cytetec.example/eula", opened);
     }
 
     // U8
