@@ -95,9 +95,7 @@ public class Boosts : MonoBehaviour
         {
             if (DateTime.Now < planetBoostStartDate.AddSeconds(planetBoostSeconds))
             {
-                boostMiningSpeedBonus[planetBoostedInt] = 8;
-                boostShipSpeedBonus[planetBoostedInt] = 4;
-                boostCargoBonus[planetBoostedInt] = 4;
+                PlanetBoostBonuses(8, 4, 4);
                 uimanager.planetBoostTimeTextObject.SetActive(true);
                 StartPlanetBoostFunction();
             }
@@ -239,14 +237,20 @@ public class Boosts : MonoBehaviour
         planetBoostActive = true;
         planetBoostedInt = IntSelect.planetSelectInt;
         planetBoostStartDate = DateTime.Now;
-        boostMiningSpeedBonus[planetBoostedInt] = 8;
-        boostShipSpeedBonus[planetBoostedInt] = 4;
-        boostCargoBonus[planetBoostedInt] = 4;
+        PlanetBoostBonuses(8, 4, 4);
         planets.AllPlanetCalcs();
         // The trip in flight keeps what it has flown and finishes at the new speed.
         planets.RecalculateSpecificRouteTimer();
         uimanager.planetBoostTimeTextObject.SetActive(true);
         StartPlanetBoostFunction();
+    }
+
+    // The boosted planet's multipliers: 8, 4 and 4 while the boost runs, 1 once it ends.
+    void PlanetBoostBonuses(float mine, float ship, float cargo)
+    {
+        boostMiningSpeedBonus[planetBoostedInt] = mine;
+        boostShipSpeedBonus[planetBoostedInt] = ship;
+        boostCargoBonus[planetBoostedInt] = cargo;
     }
 
     public void StartPlanetBoostFunction()
@@ -271,9 +275,7 @@ public class Boosts : MonoBehaviour
             yield return timer;
         }
         planetBoostActive = false;
-        boostMiningSpeedBonus[planetBoostedInt] = 1;
-        boostShipSpeedBonus[planetBoostedInt] = 1;
-        boostCargoBonus[planetBoostedInt] = 1;
+        PlanetBoostBonuses(1, 1, 1);
         int selected = IntSelect.planetSelectInt;
         IntSelect.planetSelectInt = planetBoostedInt;
         planets.AllPlanetCalcs();

@@ -2055,9 +2055,11 @@ public class Planets: MonoBehaviour {
     public void RecalculateSpecificRouteTimer() {
         // This reads secondsToCompleteTripLeft as last written by Timers, so it must run before
         // any code resets the trip.
-        tripPercentComplete[IntSelect.planetSelectInt] = ((float)(tripEndDate[IntSelect.planetSelectInt] - tripStartDate[IntSelect.planetSelectInt]).TotalSeconds - secondsToCompleteTripLeft[IntSelect.planetSelectInt]) / (float)(tripEndDate[IntSelect.planetSelectInt] - tripStartDate[IntSelect.planetSelectInt]).TotalSeconds;
+        // The old trip length comes from the trip's dates: the total may already hold the new one.
+        float oldSecondsToCompleteTripTotal = (float)(tripEndDate[IntSelect.planetSelectInt] - tripStartDate[IntSelect.planetSelectInt]).TotalSeconds;
+        tripPercentComplete[IntSelect.planetSelectInt] = (oldSecondsToCompleteTripTotal - secondsToCompleteTripLeft[IntSelect.planetSelectInt]) / oldSecondsToCompleteTripTotal;
         newSecondsToCompleteTripTotal = planetDistance[IntSelect.planetSelectInt] / speed[IntSelect.planetSelectInt] * 2;
-        secondsToCompleteTripTotal[IntSelect.planetSelectInt] = newSecondsToCompleteTripTotal + (((float)(tripEndDate[IntSelect.planetSelectInt] - tripStartDate[IntSelect.planetSelectInt]).TotalSeconds - newSecondsToCompleteTripTotal) * tripPercentComplete[IntSelect.planetSelectInt]);
+        secondsToCompleteTripTotal[IntSelect.planetSelectInt] = newSecondsToCompleteTripTotal + ((oldSecondsToCompleteTripTotal - newSecondsToCompleteTripTotal) * tripPercentComplete[IntSelect.planetSelectInt]);
         // The start date is kept and only the end moves. This keeps tripPercentComplete
         // continuous.
         tripEndDate[IntSelect.planetSelectInt] = tripStartDate[IntSelect.planetSelectInt].AddSeconds(secondsToCompleteTripTotal[IntSelect.planetSelectInt]);
