@@ -54,7 +54,7 @@ public class Asteroid : MonoBehaviour {
             StartCoroutine("AsteroidFade");
 
             //Check for recalculating RewardValue
-            if (asteroidsMined == 0) {
+            if (asteroidsMined == 0 && !specialAsteroidBool) {
                 RecalculateBaseRewardValue();
             }
             //Finding the resource
@@ -69,7 +69,7 @@ public class Asteroid : MonoBehaviour {
                         // The int overload of Range excludes its maximum, hence +1.
                         resource = UnityEngine.Random.Range(30, homebase.maxAlloyUnlocked + 1);
                     } else {
-                        resource = 30;
+                        resource = UnityEngine.Random.Range(0, homebase.maxOreUnlocked + 1);
                     }
                 }
                 if (homebase.resourceDiscovered[resource]) {
@@ -137,6 +137,7 @@ public class Asteroid : MonoBehaviour {
         // Picks one of three slots, so the slot arrays need at least three entries.
         asteroidPicked = UnityEngine.Random.Range(0, 3);
         asteroidObject[asteroidPicked].SetActive(true);
+        asteroidImage[asteroidPicked].canvasRenderer.SetAlpha(1f);
         asteroidButton[asteroidPicked].interactable = true;
         if (!specialAsteroidBool) {
             // The reward value is 210 seconds of total planet income, or 1900 seconds for a

@@ -793,9 +793,11 @@ public class Challenge : MonoBehaviour {
 	public void MoveForward24Hours()
 	{
 		// Shifts both the deadline and the last finish back a day, advancing the challenge timer
-		// and the cooldown together.
-		challengeEndTime = challengeEndTime.AddDays (-1);
-		lastChallengeFinishedTime = lastChallengeFinishedTime.AddHours (-24);
+		// and the cooldown together. A date never set is left, as it cannot go back a day.
+		if (challengeEndTime != DateTime.MinValue)
+			challengeEndTime = challengeEndTime.AddDays (-1);
+		if (lastChallengeFinishedTime != DateTime.MinValue)
+			lastChallengeFinishedTime = lastChallengeFinishedTime.AddHours (-24);
 	}
 
 	public void DoubleCreditsPanelOpen()

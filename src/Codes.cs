@@ -183,7 +183,7 @@ public class Codes : MonoBehaviour
                 codeUsedBool[17] = true;
             }
         }
-        else if(code == "413500")
+        else if(code == "41350")
         {
             if(codeUsedBool[18] == false)
             {

@@ -171,7 +171,7 @@ public class Colonize : MonoBehaviour
 		{
 			// Levels are recomputed before the open requests are counted. New requests are only
 			// topped up when fewer than 3 are outstanding.
-			for(int i = 0; i < planets.bestPlanetUnlocked; i++)
+			for(int i = 0; i <= planets.bestPlanetUnlocked; i++)
 			{				
 				p = i;
 				ColonyLevelCalc();
@@ -467,9 +467,7 @@ public class Colonize : MonoBehaviour
 			else
 			{
 				ingredientsRequired[p] = 3;
-				// Ores here range from 0 to maxOreUnlocked+1 inclusive, one wider than the level-0
-				// branch.
-				ingredient[p, 0] = Random.Range(0, (homebase.maxOreUnlocked + 2));
+				ingredient[p, 0] = Random.Range(0, (homebase.maxOreUnlocked + 1));
 				ingredient[p, 1] = Random.Range(30, max);
 				ingredient[p, 2] = Random.Range(30, max);
 

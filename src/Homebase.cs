@@ -621,13 +621,13 @@ public class Homebase : MonoBehaviour
 					// This array is shared by every smelter and by crafting below, so it must be
 					// zeroed before the next one is counted.
 					idleSmeltsCompletedActual[i] = 0;
-					if (resourceCount[tempResourceInt[0]] >= smelting.ingredientCountRequired[smelting.recipeNumber[i], 0] && resourceCount[tempResourceInt[1]] >= smelting.ingredientCountRequired[smelting.recipeNumber[i], 1] && resourceCount[tempResourceInt[2]] >= smelting.ingredientCountRequired[smelting.recipeNumber[i], 2])
+					if (resourceCount[tempResourceInt[0]] >= smelting.ingredientCountRequired[smelting.recipeNumber[i], 0] * tempBlastMultiplier && resourceCount[tempResourceInt[1]] >= smelting.ingredientCountRequired[smelting.recipeNumber[i], 1] * tempBlastMultiplier && resourceCount[tempResourceInt[2]] >= smelting.ingredientCountRequired[smelting.recipeNumber[i], 2] * tempBlastMultiplier)
 					{
-						// The leftover idle time is folded into one cycle and then treated as the
-						// time left on the next smelt. Example: cycle 60 s, 250 s away, 20 s left
-						// at close gives 270 % 60 = 30, so the smelt started 30 s ago and ends in
-						// 30 s.
-						idleSmeltSecondsRemainder[i] = (saveLoad.secondsSinceClose + (float)smelting.timespanLeft[i].TotalSeconds) % ((smelting.secondsRequired[smelting.recipeNumber[i]]) / (smelting.smeltSpeedBonusTotal));
+						// The idle time after the smelt running at close is folded into one cycle,
+						// and what is left of that cycle is the time left on the next smelt.
+						// Example: cycle 60 s, 250 s away, 20 s left at close gives 60 - 230 % 60 =
+						// 10, so the smelt started 50 s ago and ends in 10 s.
+						idleSmeltSecondsRemainder[i] = ((smelting.secondsRequired[smelting.recipeNumber[i]]) / (smelting.smeltSpeedBonusTotal)) - (saveLoad.secondsSinceClose - (float)smelting.timespanLeft[i].TotalSeconds) % ((smelting.secondsRequired[smelting.recipeNumber[i]]) / (smelting.smeltSpeedBonusTotal));
 						smelting.smelterStartDate[i] = System.DateTime.Now.AddSeconds((((smelting.secondsRequired[smelting.recipeNumber[i]]) / smelting.smeltSpeedBonusTotal) - idleSmeltSecondsRemainder[i]) * (-1));
 						smelting.smelterEndDate[i] = System.DateTime.Now.AddSeconds(idleSmeltSecondsRemainder[i]);
 						smelting.timespanLeft[i] = smelting.smelterEndDate[i] - System.DateTime.Now;
@@ -704,7 +704,7 @@ public class Homebase : MonoBehaviour
 					idleSmeltsCompletedActual[i] = 0;
 					if (resourceCount[tempResourceInt[0]] >= crafting.ingredientCountRequired[crafting.recipeNumber[i], 0] && resourceCount[tempResourceInt[1]] >= crafting.ingredientCountRequired[crafting.recipeNumber[i], 1] && resourceCount[tempResourceInt[2]] >= crafting.ingredientCountRequired[crafting.recipeNumber[i], 2])
 					{
-						idleSmeltSecondsRemainder[i] = (saveLoad.secondsSinceClose + (float)crafting.timespanLeft[i].TotalSeconds) % ((crafting.secondsRequired[crafting.recipeNumber[i]]) / (crafting.smeltSpeedBonusTotal));
+						idleSmeltSecondsRemainder[i] = ((crafting.secondsRequired[crafting.recipeNumber[i]]) / (crafting.smeltSpeedBonusTotal)) - (saveLoad.secondsSinceClose - (float)crafting.timespanLeft[i].TotalSeconds) % ((crafting.secondsRequired[crafting.recipeNumber[i]]) / (crafting.smeltSpeedBonusTotal));
 						Debug.Log("Idle smelt sec remainder = " + idleSmeltSecondsRemainder[i]);
 						crafting.smelterStartDate[i] = System.DateTime.Now.AddSeconds((((crafting.secondsRequired[crafting.recipeNumber[i]]) / crafting.smeltSpeedBonusTotal) - idleSmeltSecondsRemainder[i]) * (-1));
 						Debug.Log("Idle smelt start date = " + smelting.smelterStartDate[i]);
@@ -920,7 +920,7 @@ public class Homebase : MonoBehaviour
 		}
 		if (!projects.projectUnlockedBool[2])
 		{
-			cashSpentUnlockingAlloyRecipes -= 10000;
+			cashSpentUnlockingCraftingRecipes -= 10000;
 		}
 
 

@@ -1206,6 +1206,10 @@ public class Managers : MonoBehaviour
         managerOwnedBool[IntSelect.managerSelectInt] = false;
         managerActiveBool[IntSelect.managerSelectInt] = false;
         managersOwned--;
+        CalculateManagerGlobalBuffs();
+        planets.AllPlanetCalcs();
+        planets.CalculateAllSecondsToCompleteTrips();
+        planets.PlanetMaxSpeedCheckAll();
 
         uiManager.ManagerDiscardClose();
         uiManager.ManagerDetailPanelClose();

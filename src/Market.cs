@@ -139,6 +139,9 @@ public class Market : MonoBehaviour {
 		if (marketChangesInt [j] > 0) {
 			for (int i = 0; i < marketChangesInt [j]; i++) {
 
+				// The resources are drawn in the first pass only, so later passes keep the ones whose
+				// change was already drawn and corrected for rovium.
+				if (i == 0) {
 				bool doWhile1 = false;
 				while(doWhile1 == false)
 				{
@@ -185,6 +188,7 @@ public class Market : MonoBehaviour {
 							doWhile1 = false;
 						}
 					}
+				}
 				}
 
 				/// Then determines the change for each resource
@@ -337,10 +341,9 @@ public class Market : MonoBehaviour {
 			}
 
 			/// If the current trend has been running for a period of 8 hours, start a new one
-			if(System.DateTime.Now > marketCurrentEventStartTime.AddHours(8))
+			if(System.DateTime.Now > marketCurrentEventStartTime.AddHours(8) && System.DateTime.Now <= marketCurrentEventStartTime.AddHours(16))
 			{
-				// After a long absence this rolls only once, since the new start is snapped to the
-				// current block.
+				// This rolls only once, since the new start is snapped to the current block.
 				MarketEventEnd ();
 				yield break;
 			}

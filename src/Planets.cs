@@ -1689,6 +1689,7 @@ public class Planets: MonoBehaviour {
     /// lower slot index.
     /// </summary>
     public void SetDefaultPriority() {
+        l = IntSelect.planetSelectInt;
         if (planetResourcesAvailable[IntSelect.planetSelectInt] == 2) {
             if (homebase.resourceBaseValue[planetResource[l, 0]] >= homebase.resourceBaseValue[planetResource[l, 1]]) {
                 planetResourcePriority1[IntSelect.planetSelectInt] = 0;
@@ -2083,6 +2084,8 @@ public class Planets: MonoBehaviour {
                 resourceDropOffTextBox0[i].SetActive(true);
                 resourceDropOffText0[i].text = Converter.Instance.GetNumberIntoString(resourceCountOnShip[a, i], false, false);
                 resourceDropOffImage0[i].sprite = uiManager.resourceSpriteArray[planetResource[a, i]];
+                resourceDropOffText0[i].canvasRenderer.SetAlpha(1f);
+                resourceDropOffImage0[i].canvasRenderer.SetAlpha(1f);
             }
             yield return new WaitForSeconds(0.3f);
             for (int i = 0; i <= planetResourcesAvailable[a] - 1; i++) {
@@ -2104,6 +2107,8 @@ public class Planets: MonoBehaviour {
                 resourceDropOffTextBox1[i].SetActive(true);
                 resourceDropOffText1[i].text = Converter.Instance.GetNumberIntoString(resourceCountOnShip[a, i], false, false);
                 resourceDropOffImage1[i].sprite = uiManager.resourceSpriteArray[planetResource[a, i]];
+                resourceDropOffText1[i].canvasRenderer.SetAlpha(1f);
+                resourceDropOffImage1[i].canvasRenderer.SetAlpha(1f);
             }
             yield return new WaitForSeconds(0.3f);
             for (int i = 0; i <= planetResourcesAvailable[a] - 1; i++) {
@@ -2123,6 +2128,8 @@ public class Planets: MonoBehaviour {
                 resourceDropOffTextBox2[i].SetActive(true);
                 resourceDropOffText2[i].text = Converter.Instance.GetNumberIntoString(resourceCountOnShip[a, i], false, false);
                 resourceDropOffImage2[i].sprite = uiManager.resourceSpriteArray[planetResource[a, i]];
+                resourceDropOffText2[i].canvasRenderer.SetAlpha(1f);
+                resourceDropOffImage2[i].canvasRenderer.SetAlpha(1f);
             }
             yield return new WaitForSeconds(0.3f);
             for (int i = 0; i <= planetResourcesAvailable[a] - 1; i++) {
@@ -2142,6 +2149,8 @@ public class Planets: MonoBehaviour {
                 resourceDropOffTextBox3[i].SetActive(true);
                 resourceDropOffText3[i].text = Converter.Instance.GetNumberIntoString(resourceCountOnShip[a, i], false, false);
                 resourceDropOffImage3[i].sprite = uiManager.resourceSpriteArray[planetResource[a, i]];
+                resourceDropOffText3[i].canvasRenderer.SetAlpha(1f);
+                resourceDropOffImage3[i].canvasRenderer.SetAlpha(1f);
             }
             yield return new WaitForSeconds(0.3f);
             for (int i = 0; i <= planetResourcesAvailable[a] - 1; i++) {
@@ -2161,6 +2170,8 @@ public class Planets: MonoBehaviour {
                 resourceDropOffTextBox4[i].SetActive(true);
                 resourceDropOffText4[i].text = Converter.Instance.GetNumberIntoString(resourceCountOnShip[a, i], false, false);
                 resourceDropOffImage4[i].sprite = uiManager.resourceSpriteArray[planetResource[a, i]];
+                resourceDropOffText4[i].canvasRenderer.SetAlpha(1f);
+                resourceDropOffImage4[i].canvasRenderer.SetAlpha(1f);
             }
             yield return new WaitForSeconds(0.3f);
             for (int i = 0; i <= planetResourcesAvailable[a] - 1; i++) {
@@ -2180,6 +2191,8 @@ public class Planets: MonoBehaviour {
                 resourceDropOffTextBox5[i].SetActive(true);
                 resourceDropOffText5[i].text = Converter.Instance.GetNumberIntoString(resourceCountOnShip[a, i], false, false);
                 resourceDropOffImage5[i].sprite = uiManager.resourceSpriteArray[planetResource[a, i]];
+                resourceDropOffText5[i].canvasRenderer.SetAlpha(1f);
+                resourceDropOffImage5[i].canvasRenderer.SetAlpha(1f);
             }
             yield return new WaitForSeconds(0.3f);
             for (int i = 0; i <= planetResourcesAvailable[a] - 1; i++) {
@@ -2274,9 +2287,13 @@ public class Planets: MonoBehaviour {
                     }
                 }
                 else {
-                    // Otherwise shipping capacity is handed out in priority order, and each
-                    // resource gets at most its production. For example, with capacity 10/s and
-                    // priority-1 and priority-2 rates of 6/s each, the results are 6 and 4.
+                    // Otherwise shipping capacity is handed out in priority order, starting from
+                    // zero, and each resource gets at most its production. For example, with
+                    // capacity 10/s and priority-1 and priority-2 rates of 6/s each, the results are
+                    // 6 and 4.
+                    for (int y = 0; y < planetResourcesAvailable[i]; y++) {
+                        resourceInPerSecPlanet[i, y] = 0;
+                    }
                     if (planetShippingValuePerSec[i] >= planetResourcePerSec[i, planetResourcePriority1[i]]) {
                         resourceInPerSecPlanet[i, planetResourcePriority1[i]] = planetResourcePerSec[i, planetResourcePriority1[i]];
                         if (planetResourcesAvailable[i] > 1) {

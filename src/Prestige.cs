@@ -429,7 +429,7 @@ public class Prestige : MonoBehaviour
 			// Reads prestigeTierValueBase at prestigeTier + 1, so that array must reach one past
 			// the highest tier reached.
 			prestigePointsDifference = prestigeTierValueBase[prestigeTier + 1] - prestigeTierValueBase[prestigeTier];
-			partialRatio = (homebase.galaxyTotalValue - valueMin[prestigeTier]) / valueMax[prestigeTier];
+			partialRatio = (homebase.galaxyTotalValue - valueMin[prestigeTier]) / valueDifference;
 			int multiplier;
 
 			if (homebase.exodusBundleUnlockedBool) {
@@ -587,7 +587,7 @@ public class Prestige : MonoBehaviour
 		}
 		else {
 			prestigeRewardBenefit[11] = 1;
-			prestigeRewardBenefitString[11] = "Smelting Prices " + ((prestigeRewardBenefitBase[11] - 1) * 100f).ToString("f0") + "%";
+			prestigeRewardBenefitString[11] = "Smelting Prices -" + ((prestigeRewardBenefitBase[11] - 1) * 100f).ToString("f0") + "%";
 		}
 
 		if (prestigeRewardUnlockedBool[12]) {
@@ -597,7 +597,7 @@ public class Prestige : MonoBehaviour
 		}
 		else {
 			prestigeRewardBenefit[12] = 1;
-			prestigeRewardBenefitString[12] = "Crafting Prices " + ((prestigeRewardBenefitBase[12] - 1) * 100f).ToString("f0") + "%";
+			prestigeRewardBenefitString[12] = "Crafting Prices -" + ((prestigeRewardBenefitBase[12] - 1) * 100f).ToString("f0") + "%";
 		}
 
         if (prestigeRewardUnlockedBool[13]) {
@@ -797,7 +797,7 @@ public class Prestige : MonoBehaviour
 		// With no sales yet, the current galaxy's value stands in for the total.
 		if (galaxiesSold > 0) {
 			for (int i = 0; i < galaxiesSold; i++) {
-				if (galaxiesSold < 400) {
+				if (i < 400) {
 					allGalaxiesValue += previousGalaxyValue[i];
 				}
 			}

@@ -252,7 +252,7 @@ public class Smelting : MonoBehaviour
 
         ingredientsRequired[20] = 2;
         ingredient[20, 0] = 19;
-        ingredient[20, 1] = 46;
+        ingredient[20, 1] = 47;
         ingredientCountRequiredBase[20, 0] = 1000;
         ingredientCountRequiredBase[20, 1] = 2;
         product[20] = 50;
@@ -759,9 +759,9 @@ public class Smelting : MonoBehaviour
     }
 
     /// <summary>
-    /// The order is the project 32 discount, then the prestige multiplier, then overdrive, then a
-    /// floor of 1. For example, 1000 becomes 800, then 720 at a prestige benefit of 0.9, then 1080
-    /// with overdrive. The floor keeps discounts from ever making a recipe free.
+    /// The order is the project 32 discount, then the prestige multiplier, then a floor of 1. For
+    /// example, 1000 becomes 800, then 720 at a prestige benefit of 0.9. Overdrive's 1.5 is applied
+    /// where smelter 0 runs. The floor keeps discounts from ever making a recipe free.
     /// </summary>
     public virtual void CalculateAllIngredientCountRequired()
     {
@@ -783,13 +783,6 @@ public class Smelting : MonoBehaviour
                 if (prestige.prestigeRewardUnlockedBool[11])
                 {
                     ingredientCountRequired[i, j] = Mathf.Round(ingredientCountRequired[i, j] * prestige.prestigeRewardBenefit[11]);
-                }
-
-                // This depends on UI state: it applies only while smelter 0's panel is open with
-                // overdrive on.
-                if (overdriveBool && IntSelect.smelterSelectInt == 0 && uimanager.smeltSpecificPanelOpenBool)
-                {
-                    ingredientCountRequired[i, j] = Mathf.Round(ingredientCountRequired[i, j] * 1.5f);
                 }
 
                 if(ingredientCountRequired[i, j] < 1)

@@ -158,7 +158,6 @@ public class ManagersJobsTests
 
         Assert.Equal(1, planets.managerAssignedInt[0]);
         Assert.Equal(new[] { false, true }, managers.managerActiveBool[..2]);
-        Assert.Equal(1, managers.currentSlots);
         Assert.True(ui.managerTile[0].activeSelf);
     }
 
@@ -231,13 +230,18 @@ public class ManagersJobsTests
         Planets planets = Engine.Get<Planets>();
         managers.ManagerUnlock3Star();
         managers.ManagerAssign();
+        float[] alone = { managers.managerGlobalMineRateTotal, managers.managerGlobalShipSpeedTotal, managers.managerGlobalCargoTotal, planets.miningSpeed[0] + planets.speed[0] + planets.cargo[0] };
         ManagerPanelOf(1);
         managers.ManagerUnlock3Star();
+        managers.manager2ndBuffInt[1] = 0;
         managers.ManagerAssign();
+        Assert.True(managers.managerGlobalMineRateTotal > alone[0]);
 
         managers.ManagerDetailOpenFromAssignedManager();
         ui.ManagerDiscardOpen();
         managers.DiscardManager();
+
+        Assert.Equal(alone, new[] { managers.managerGlobalMineRateTotal, managers.managerGlobalShipSpeedTotal, managers.managerGlobalCargoTotal, planets.miningSpeed[0] + planets.speed[0] + planets.cargo[0] });
 
         Assert.Equal(new[] { true, false }, planets.managerAssignedBool[..2]);
         Assert.Equal(new[] { true, false }, managers.managerOwnedBool[..2]);

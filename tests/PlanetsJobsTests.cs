@@ -69,6 +69,12 @@ public class PlanetsJobsTests
         Assert.False(planets.resourcesPickedUpBool[0]);
         Assert.InRange((planets.tripEndDate[0] - DateTime.Now).TotalSeconds, total - 0.5, total);
         Assert.Empty(Engine.Exceptions);
+        Engine.Run(1);
+        Assert.Equal(0, planets.resourceDropOffText0[0].canvasRenderer.GetAlpha());
+        planets.resourceDropOffAnimationCounter = 0;
+        Fly(0, total / 2 + 0.1);
+        Fly(0, total / 2);
+        Assert.Equal(1, planets.resourceDropOffText0[0].canvasRenderer.GetAlpha());
     }
 
     [Fact]

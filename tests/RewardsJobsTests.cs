@@ -290,6 +290,21 @@ public class RewardsJobsTests
     }
 
     [Fact]
+    public void AFirstSpecialAsteroidKeepsItsValueAndGivesAnOreBeforeTheCopperBar()
+    {
+        UnlockPlanets(2);
+        Research(3);
+        Engine.Get<Projects>().projectUnlockedBool[48] = true;
+        Asteroid asteroid = Engine.Get<Asteroid>();
+        while (!asteroid.specialAsteroidBool) asteroid.AsteroidSpawn();
+
+        Assert.True(System.Threading.Tasks.Task.Run(asteroid.AsteroidMine).Wait(5000));
+
+        Assert.True(asteroid.resource <= Engine.Get<Homebase>().maxOreUnlocked);
+        Assert.Equal(Engine.Get<Planets>().allPlanetActualValuePerSec * 1900f, asteroid.baseRewardValue, 3);
+    }
+
+    [Fact]
     public void NoAsteroidWithOnePlanetNorBeforeItsTimeAndNoMiningWithoutProject3()
     {
         UnlockPlanets(1);
