@@ -352,7 +352,7 @@ public class Achievements : MonoBehaviour {
 	}
 
 	public IEnumerator GooglePlayPanelFunction() {
-		// The loop ends on its first tick after GooglePlayPanelClose clears the flag.
+		// GooglePlayPanelClose clears the flag and stops the loop.
 		while(googlePlayPanelOpen) {
 			GooglePlayGamesPanelUpdate();
 			yield return new WaitForSeconds(1f);
@@ -362,6 +362,7 @@ public class Achievements : MonoBehaviour {
 	public void GooglePlayPanelClose() {
 		googlePlayPanel.SetActive(false);
 		googlePlayPanelOpen = false;
+		StopCoroutine("GooglePlayPanelFunction");
 	}
 
     /// <summary>

@@ -160,8 +160,10 @@ public class Ads : MonoBehaviour {
                 }
                 break;
             case ShowResult.Skipped:
+                adStartedFromBoost = false;
                 break;
             case ShowResult.Failed:
+                adStartedFromBoost = false;
                 adErrorPanel.SetActive(true);
                 break;
         }

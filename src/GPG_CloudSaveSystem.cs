@@ -26,6 +26,7 @@ public class GPG_CloudSaveSystem : MonoBehaviour
     private static string m_saveName = "game_save_name";
     private bool m_saving = false;
     public bool m_loading = false;
+    private bool m_saveAfterRead = false;
 
     public bool saveOverrideBool;
 	public bool justCheckingLoadFileBool;
@@ -60,7 +61,8 @@ public class GPG_CloudSaveSystem : MonoBehaviour
 
     public void ReadFromCloud()
     {
-    	// This path uses its own callbacks and ends in CloudLoadInfo, not Load.
+    	// This path uses its own callbacks and ends in CloudLoadInfo, not Load (then in SaveToCloud
+    	// when a save waits for this read).
     	m_saving = false;
         ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(m_saveName,
             DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, ReadFromCloud2);
@@ -74,6 +76,7 @@ public class GPG_CloudSaveSystem : MonoBehaviour
         }
         else
         {
+            m_saveAfterRead = false;
             Debug.LogWarning("Error opening game: " + status);
         }
     }
@@ -85,19 +88,25 @@ public class GPG_CloudSaveSystem : MonoBehaviour
             Debug.Log("SaveGameLoaded, success=" + status);
             ProcessCloudData(data);
             saveLoad.CloudLoadInfo();
+            if (m_saveAfterRead)
+            {
+                SaveToCloud();
+            }
         }
         else
         {
+            m_saveAfterRead = false;
             Debug.LogWarning("Error reading game: " + status);
         }
     }
 
     private void ProcessCloudData(byte[] cloudData)
 	{
-	    // A null result means the slot is empty. byteDataToLoad keeps whatever it already held.
+	    // A null result means the slot is empty. byteDataToLoad is emptied too, so nothing older is loaded.
 	    if (cloudData == null)
 	    {
 	        Debug.Log("No data saved to the cloud yet...");
+	        saveLoad.byteDataToLoad = null;
 	        return;
 	    }
 
@@ -123,11 +132,18 @@ public class GPG_CloudSaveSystem : MonoBehaviour
     {
         if (PlayGamesPlatform.Instance.localUser.authenticated)
         {
-			ReadFromCloud();
-	    	// The read above finishes through callbacks. This check uses the cloud figures held in
-	    	// achievements at this moment.
+			// The check below needs the cloud figures, so this call only starts the read, and
+			// ReadFromCloud3 calls this again once they are in.
+			if (!m_saveAfterRead)
+			{
+				m_saveAfterRead = true;
+				ReadFromCloud();
+				return;
+			}
+			m_saveAfterRead = false;
 	    	CheckIfCloudSaveIsBehind();
-	    	if(cloudProgressBehindCurrentBool || saveOverrideBool)
+	    	// Not while a load's request is open: its callback would see m_saving and upload instead.
+	    	if(!m_loading && (cloudProgressBehindCurrentBool || saveOverrideBool))
 	    	{
 	    		// The override is consumed here, so a manual save forces exactly one upload.
 	    		saveOverrideBool = false;
@@ -153,7 +169,7 @@ public class GPG_CloudSaveSystem : MonoBehaviour
     	{
     		cloudProgressBehindCurrentBool = true;
     	}
-    	else if(achievements.cloudGalaxiesSold == prestige.galaxiesSold || achievements.cloudCredits == prestige.prestigePointsEarned)
+    	else if(achievements.cloudGalaxiesSold == prestige.galaxiesSold && achievements.cloudCredits == prestige.prestigePointsEarned)
     	{
     		// Any one of the lifetime ore, alloy or item sale totals being lower in the cloud
     		// counts as behind.
@@ -187,8 +203,8 @@ public class GPG_CloudSaveSystem : MonoBehaviour
             	saveLoad.cloudSaveInProgressBool = false;
 
                 SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
-                // An empty update: no description, image or playtime is set.
-                SavedGameMetadataUpdate updatedMetadata = builder.Build();
+                // The playtime, the time since the game was started, is what conflicts are settled by.
+                SavedGameMetadataUpdate updatedMetadata = builder.WithUpdatedPlayedTime(System.DateTime.Now - homebase.galaxyFoundedDate[0]).Build();
 
                 ((PlayGamesPlatform)Social.Active).SavedGame.CommitUpdate(game, updatedMetadata, saveLoad.byteData, SavedGameWritten);
             }
@@ -199,6 +215,7 @@ public class GPG_CloudSaveSystem : MonoBehaviour
         }
         else
         {
+            m_loading = false;
             Debug.LogWarning("Error opening game: " + status);
         }
     }
@@ -220,10 +237,11 @@ public class GPG_CloudSaveSystem : MonoBehaviour
             }
 
             debugPanel.SetActive(true);
-            debugText.text = "Cloud save successfully loaded. I recommend hard closing and reopening the game before continuing";
+            debugText.text = data == null ? "No data saved to the cloud yet..." : "Cloud save successfully loaded. I recommend hard closing and reopening the game before continuing";
         }
         else
         {
+            m_loading = false;
             Debug.LogWarning("Error reading game: " + status);
         }
     }

@@ -146,6 +146,12 @@ namespace GooglePlayGames.BasicApi.SavedGame
     {
         public struct Builder
         {
+            /// <summary>Kept by nothing here: these saves have no conflicts to settle.</summary>
+            public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime)
+            {
+                return this;
+            }
+
             public SavedGameMetadataUpdate Build()
             {
                 return new SavedGameMetadataUpdate();
