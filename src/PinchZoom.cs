@@ -68,7 +68,7 @@ public class PinchZoom : MonoBehaviour {
 	/// 250 px apart gives 50, and with orthoZoomSpeed 0.002 the scale drops by 0.1. Only x is
 	/// checked for the clamp.
 	/// </summary>
-	private void FixedUpdate () {
+	private void Update () {
 		if (Input.touchCount == 2) {
 			// Scrolling is off while pinching so the two-finger drag does not also pan the view.
 			spaceScrollRect.enabled = false;

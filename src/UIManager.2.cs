@@ -664,7 +664,7 @@ public partial class UIManager : MonoBehaviour
                 managerPlanetStar[l].SetActive(true);
             }
 
-            for (int k = managers.managerLevel[managerInt]; k < managerAssignedStar.Length; k++)
+            for (int k = managers.managerLevel[managerInt]; k < managerPlanetStar.Length; k++)
             {
                 managerPlanetStar[k].SetActive(false);
             }

@@ -27,8 +27,8 @@ public partial class UIManager : MonoBehaviour {
                 smeltProductCountText[b].text = Converter.Instance.GetNumberIntoString (homebase.resourceCount [smelting.product [smelting.recipeNumber [b]]]);
 
                 smeltIngredientCountText0[b].text = Converter.Instance.GetNumberIntoString (homebase.resourceCount [smelting.ingredient [smelting.recipeNumber [b], 0]]) + "/" + Converter.Instance.GetNumberIntoString (smelting.ingredientCountRequired[smelting.recipeNumber[b], 0]*multiplier);
-                // Red marks an ingredient whose stock is below the recipe amount.
-                if (homebase.resourceCount [smelting.ingredient [smelting.recipeNumber [b], 0]] < smelting.ingredientCountRequired [smelting.recipeNumber [b], 0]) {
+                // Red marks an ingredient whose stock is below the amount shown.
+                if (homebase.resourceCount [smelting.ingredient [smelting.recipeNumber [b], 0]] < smelting.ingredientCountRequired [smelting.recipeNumber [b], 0]*multiplier) {
                     smeltIngredientCountText0[b].color = redColor;
                 } else {
                     smeltIngredientCountText0[b].color = whiteColor;
@@ -39,7 +39,7 @@ public partial class UIManager : MonoBehaviour {
                 if (smelting.ingredientsRequired [smelting.recipeNumber [b]] >= 2) {
 
                     smeltIngredientCountText1 [b].text = Converter.Instance.GetNumberIntoString (homebase.resourceCount [smelting.ingredient [smelting.recipeNumber [b], 1]]) + "/" + Converter.Instance.GetNumberIntoString (smelting.ingredientCountRequired [smelting.recipeNumber [b], 1]*multiplier);
-                    if (homebase.resourceCount [smelting.ingredient [smelting.recipeNumber [b], 1]] < smelting.ingredientCountRequired [smelting.recipeNumber [b], 1]) {
+                    if (homebase.resourceCount [smelting.ingredient [smelting.recipeNumber [b], 1]] < smelting.ingredientCountRequired [smelting.recipeNumber [b], 1]*multiplier) {
                         smeltIngredientCountText1[b].color = redColor;
                     } else {
                         smeltIngredientCountText1[b].color = whiteColor;
@@ -48,7 +48,7 @@ public partial class UIManager : MonoBehaviour {
                     if (smelting.ingredientsRequired [smelting.recipeNumber [b]] == 3) {
 
                         smeltIngredientCountText2[b].text = Converter.Instance.GetNumberIntoString (homebase.resourceCount [smelting.ingredient [smelting.recipeNumber [b], 2]]) + "/" + Converter.Instance.GetNumberIntoString (smelting.ingredientCountRequired [smelting.recipeNumber [b], 2]*multiplier);
-                        if (homebase.resourceCount [smelting.ingredient [smelting.recipeNumber [b], 2]] < smelting.ingredientCountRequired [smelting.recipeNumber [b], 2]) {
+                        if (homebase.resourceCount [smelting.ingredient [smelting.recipeNumber [b], 2]] < smelting.ingredientCountRequired [smelting.recipeNumber [b], 2]*multiplier) {
                             smeltIngredientCountText2[b].color = redColor;
                         } else {
                             smeltIngredientCountText2[b].color = whiteColor;
@@ -66,12 +66,12 @@ public partial class UIManager : MonoBehaviour {
                     smelting.smeltPercentComplete [b] = 1f - (float)smelting.timespanLeft [b].TotalSeconds / (float)(smelting.smelterEndDate [b] - smelting.smelterStartDate [b]).TotalSeconds;
                     smeltSlider [b].value = smelting.smeltPercentComplete [b];
 
-                    // Timers use the TimeSpan components, not totals. Up to a minute only seconds
-                    // show, up to an hour minutes and seconds, and beyond that all three, so 3725
-                    // s shows "1h 2m 5s".
+                    // Up to a minute the total seconds show, rounded up. Beyond that the timers use
+                    // the TimeSpan components: up to an hour minutes and seconds, and beyond that
+                    // all three, so 3725 s shows "1h 2m 5s".
                     if (smelting.timespanLeft [b].TotalSeconds <= 60) {
 
-                        smeltSliderTimeText [b].text = Mathf.CeilToInt ((float)(smelting.timespanLeft [b].Seconds)) + "s";
+                        smeltSliderTimeText [b].text = Mathf.CeilToInt ((float)(smelting.timespanLeft [b].TotalSeconds)) + "s";
 
                     } else if (smelting.timespanLeft [b].TotalSeconds > 60 && smelting.timespanLeft [b].TotalSeconds <= 3600) {
 
@@ -165,7 +165,7 @@ public partial class UIManager : MonoBehaviour {
 
                     if (crafting.timespanLeft [b].TotalSeconds <= 60) {
 
-                        smeltSliderTimeText [b].text = Mathf.CeilToInt ((float)(crafting.timespanLeft [b].Seconds)) + "s";
+                        smeltSliderTimeText [b].text = Mathf.CeilToInt ((float)(crafting.timespanLeft [b].TotalSeconds)) + "s";
 
                     } else if (crafting.timespanLeft [b].TotalSeconds > 60 && crafting.timespanLeft [b].TotalSeconds <= 3600) {
 
@@ -261,7 +261,7 @@ public partial class UIManager : MonoBehaviour {
         smeltRecipeItemsPanel[IntSelect.smelterSelectInt].SetActive(false);
         smeltNoRecipePanel[IntSelect.smelterSelectInt].SetActive(true);
 
-        if (smelting.overdriveBool == true && IntSelect.smelterSelectInt == 0) {
+        if (smeltSpecificPanelOpenBool == true && smelting.overdriveBool == true && IntSelect.smelterSelectInt == 0) {
 
             smelting.overdriveActiveTextObject.SetActive (true);
 

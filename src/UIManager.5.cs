@@ -736,7 +736,7 @@ public partial class UIManager : MonoBehaviour {
 		// that shows hours, minutes and seconds.
 		if(rovers.roverScanTimeLeft[rovers.passedtInt].TotalSeconds <= 60)
 		{
-			rovers.roverTimeRemainingText[rovers.passedtInt].text = rovers.roverScanTimeLeft[rovers.passedtInt].Seconds + "s";
+			rovers.roverTimeRemainingText[rovers.passedtInt].text = (int)rovers.roverScanTimeLeft[rovers.passedtInt].TotalSeconds + "s";
 		}
 		else if(rovers.roverScanTimeLeft[rovers.passedtInt].TotalSeconds > 60 && rovers.roverScanTimeLeft[rovers.passedtInt].TotalSeconds <= 3600) // one hour
 		{
@@ -754,6 +754,7 @@ public partial class UIManager : MonoBehaviour {
 		rovers.roverPanel.SetActive(false);
 		rovers.roverPanelOpenBool = false;
 		rovers.timer0 = new WaitForSeconds(1.0f);
+		StopCoroutine("RoverUpdateFunction");
 	}
 
 	public void ProjectDetailPanelOpen()

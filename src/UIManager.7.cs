@@ -750,11 +750,11 @@ public partial class UIManager : MonoBehaviour
 
     public IEnumerator MarketTimerUpdateRoutine()
     {
-        // This is midnight of the day the coroutine started. It is read once, so all three targets
-        // below are offsets from that same midnight for as long as the routine runs.
-        DateTime tempDateTime = System.DateTime.Now.Date;
         while (true)
         {
+            // This is midnight of the day the current market event started, read on each pass, so
+            // the three targets below are the ends of its block, as MarketChangeChecker sees them.
+            DateTime tempDateTime = market.marketCurrentEventStartTime.Date;
             // The three time blocks end at 08:00, 16:00 and the following midnight. The label
             // chosen below must stay in step with these offsets.
             if (market.timeBlockInt == 0)

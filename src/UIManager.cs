@@ -651,8 +651,9 @@ public partial class UIManager : MonoBehaviour
         if (homebase.resourceAutoSellBoolTemp == false)
         {
             selectedResource = IntSelect.resourceSelectInt;
-            // These values come from the last ResourceSliderValueChange, so they must be current
-            // for the selected resource when the sale runs.
+            // The slider's figures are taken again from the stock now, which may have dropped
+            // since the last ResourceSliderValueChange.
+            ResourceSliderValueChange();
             cashEarned = resourceSliderAmountValue;
             amountSold = resourceSliderAmount;
             sounds.Sound2();

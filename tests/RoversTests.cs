@@ -87,6 +87,12 @@ public class RoversTests
         rovers.RoverMissionSelect1();
         Assert.Equal(end, rovers.roverScanEndDate[0]);
         Assert.Equal(name, rovers.roverName[0]);
+
+        // Closed, the panel's texts are no longer refreshed.
+        uimanager.RoverPanelClose();
+        rovers.roverTimeRemainingText[0].text = "";
+        Engine.Run(2);
+        Assert.Equal("", rovers.roverTimeRemainingText[0].text);
     }
 
     [Fact]
