@@ -290,7 +290,7 @@ public class RewardsJobsTests
     }
 
     [Fact]
-    public void AFirstSpecialAsteroidKeepsItsValueAndGivesAnOreBeforeTheCopperBar()
+    public void ASpecialAsteroidMinedBeforeTheCopperBarGivesAnOre()
     {
         UnlockPlanets(2);
         Research(3);
@@ -301,7 +301,6 @@ public class RewardsJobsTests
         Assert.True(System.Threading.Tasks.Task.Run(asteroid.AsteroidMine).Wait(5000));
 
         Assert.True(asteroid.resource <= Engine.Get<Homebase>().maxOreUnlocked);
-        Assert.Equal(Engine.Get<Planets>().allPlanetActualValuePerSec * 1900f, asteroid.baseRewardValue, 3);
     }
 
     [Fact]

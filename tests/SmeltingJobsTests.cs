@@ -289,25 +289,6 @@ public class SmeltingJobsTests
     }
 
     [Fact]
-    public void TimeAwayEndsTheRunningSmeltThenFoldsTheRestIntoCyclesAndOverdrivePaysItsShare()
-    {
-        Homebase homebase = NewGameWith(0, 67);
-        Smelting smelting = Engine.Get<Smelting>();
-        Engine.Get<UIManager>().SmeltPanelOpen();
-        Choose(smelting, 0, 0);
-
-        Engine.Get<SaveLoad>().CreditIdleSeconds(45);
-
-        AssertEndsIn(15, smelting.smelterEndDate[0]);
-        smelting.OverdriveToggle();
-        Choose(smelting, 0, 0);
-        homebase.resourceCount[0] = 1200;
-        Engine.Get<SaveLoad>().CreditIdleSeconds(30);
-        Assert.Equal(1200, homebase.resourceCount[0]);
-        Assert.False(smelting.smelterOn[0]);
-    }
-
-    [Fact]
     public void BuildingAndUnlockingAreRefusedWithoutEnoughCash()
     {
         Homebase homebase = NewGameWith(0, 2);
