@@ -158,6 +158,7 @@ public class ManagersJobsTests
 
         Assert.Equal(1, planets.managerAssignedInt[0]);
         Assert.Equal(new[] { false, true }, managers.managerActiveBool[..2]);
+        Assert.Equal(1, managers.currentSlots);
         Assert.True(ui.managerTile[0].activeSelf);
     }
 
