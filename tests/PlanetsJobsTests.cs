@@ -3,7 +3,7 @@ using EngineHost;
 using Xunit;
 
 /// <summary>
-/// Planets, ships, mining and selling (issue 10): rows H4–H7, H10 and P1–P10.
+/// Planets, ships, mining and selling.
 /// </summary>
 public class PlanetsJobsTests
 {

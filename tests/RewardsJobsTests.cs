@@ -48,7 +48,7 @@ public class RewardsJobsTests
 
     static int[] Shown(UnityEngine.GameObject[] objects) => Enumerable.Range(0, objects.Length).Where(i => objects[i].activeSelf).ToArray();
 
-    // ---------------------------------------------------------------- daily gift (H14, X1)
+    // ---------------------------------------------------------------- daily gift
 
     [Fact]
     public void TheGiftBecomesReadyOnceTask5IsComplete()
@@ -144,7 +144,7 @@ public class RewardsJobsTests
         Assert.Equal(10, Engine.Get<Homebase>().darkMatter);
     }
 
-    // ---------------------------------------------------------------- market (H12, X9)
+    // ---------------------------------------------------------------- market
 
     [Fact]
     public void TheSixthPlanetStartsTheMarketAndThePanelShowsItsEventAndCountdown()
@@ -248,7 +248,7 @@ public class RewardsJobsTests
         }
     }
 
-    // ---------------------------------------------------------------- asteroids (H11, P11)
+    // ---------------------------------------------------------------- asteroids
 
     [Fact]
     public void AnAsteroidSpawnsEightSecondsInOnceTwoPlanetsAreUnlocked()
@@ -328,7 +328,7 @@ public class RewardsJobsTests
         Assert.Equal(new[] { asteroid.asteroidPicked }, Shown(asteroid.asteroidObject));
     }
 
-    // ---------------------------------------------------------------- promo codes (X10)
+    // ---------------------------------------------------------------- promo codes
 
     [Fact]
     public void APromoCodeGivesItsRewardOnlyOnce()
