@@ -76,7 +76,7 @@ public class RewardsJobsTests
             Assert.True(uiManager.dailyGiftClaimButton.interactable);
             gift.DailyGiftClaim();
             uiManager.DailyGiftPanelClose();
-            darkMatter[day] = (int)homebase.darkMatter;
+            darkMatter[day] = homebase.darkMatter;
         }
 
         Assert.Equal(new[] { 10, 10, 30, 30, 60, 60, 110, 120 }, darkMatter);
@@ -134,13 +134,13 @@ public class RewardsJobsTests
         codes.codeText.text = "51500";
         codes.CodeEnter();
         Beacon beacon = Engine.Get<Beacon>();
-        int tokens = (int)beacon.tokens;
+        int tokens = beacon.tokens;
 
         Engine.Get<UIManager>().DailyGiftPanelOpen();
         gift.DailyGiftClaim();
 
         Assert.True(gift.tokenRewardTextObject.activeSelf);
-        Assert.Equal(tokens + 25, (int)beacon.tokens);
+        Assert.Equal(tokens + 25, beacon.tokens);
         Assert.Equal(10, Engine.Get<Homebase>().darkMatter);
     }
 
