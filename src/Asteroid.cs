@@ -128,9 +128,8 @@ public class Asteroid : MonoBehaviour {
         specialAsteroidBool = false;
         //Special Asteroid Check
         if (projects.projectUnlockedBool[48]) {
-            int a = UnityEngine.Random.Range(0, 100);
             //10% chance for Special Asteroid
-            if (a <= 10) {
+            if (UnityEngine.Random.Range(0, 100) <= 10) {
                 specialAsteroidBool = true;
             }
         }
@@ -143,8 +142,7 @@ public class Asteroid : MonoBehaviour {
             // The reward value is 210 seconds of total planet income, or 1900 seconds for a
             // special asteroid.
             baseRewardValue = planets.allPlanetActualValuePerSec * 210f;
-            int b = UnityEngine.Random.Range(0, 3);
-            asteroidImage[asteroidPicked].sprite = asteroidSprite[b];
+            asteroidImage[asteroidPicked].sprite = asteroidSprite[UnityEngine.Random.Range(0, 3)];
         } else {
             //Giving Special Asteroid more value
             baseRewardValue = planets.allPlanetActualValuePerSec * 1900f;
