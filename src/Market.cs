@@ -142,50 +142,50 @@ public class Market : MonoBehaviour {
 				// The resources are drawn in the first pass only, so later passes keep the ones whose
 				// change was already drawn and corrected for rovium.
 				if (i == 0) {
-				bool doWhile1 = false;
-				while(doWhile1 == false)
+				bool picked = false;
+				while(picked == false)
 				{
 					// Redraws until it hits a discovered resource, and in later slots one not
 					// already picked. This needs at least marketChangesInt[j] discovered resources
 					// or the loop never ends.
 					randomInt = UnityEngine.Random.Range (0, homebase.resourceName.Length);
 					if (homebase.resourceDiscovered [randomInt] == true) {
-						doWhile1 = true;
+						picked = true;
 					}
 				}
 				marketResourceInt [0, j] = randomInt;
 
-				doWhile1 = false;
+				picked = false;
 				if (marketChangesInt [j] > 1) {
-					while (doWhile1 == false) {
+					while (picked == false) {
 						randomInt = UnityEngine.Random.Range (0, homebase.resourceName.Length);
 						if (homebase.resourceDiscovered [randomInt] == true && randomInt != marketResourceInt [0, j]) {
-							doWhile1 = true;
+							picked = true;
 						}
 					}
 					marketResourceInt [1, j] = randomInt;
 				
-					doWhile1 = false;
+					picked = false;
 					if (marketChangesInt [j] > 2) {
-						while (doWhile1 == false) {
+						while (picked == false) {
 							randomInt = UnityEngine.Random.Range (0, homebase.resourceName.Length);
 							if (homebase.resourceDiscovered [randomInt] == true && randomInt != marketResourceInt [0, j] && randomInt != marketResourceInt [1, j]) {
-								doWhile1 = true;
+								picked = true;
 							}
 						}
 						marketResourceInt [2, j] = randomInt;
 
-						doWhile1 = false;
+						picked = false;
 						if (marketChangesInt [j] > 3) {
-							while (doWhile1 == false) {
+							while (picked == false) {
 								randomInt = UnityEngine.Random.Range (0, homebase.resourceName.Length);
 								if (homebase.resourceDiscovered [randomInt] == true && randomInt != marketResourceInt [0, j] && randomInt != marketResourceInt [1, j] && randomInt != marketResourceInt [2, j]) {
-									doWhile1 = true;
+									picked = true;
 								}
 							}
 							marketResourceInt [3, j] = randomInt;
 
-							doWhile1 = false;
+							picked = false;
 						}
 					}
 				}
