@@ -115,7 +115,7 @@ public class RewardsJobsTests
     [Fact]
     public void AGiftLeftUnclaimedIsStillOfferedAfterARestart()
     {
-        DailyGift gift = ReadyGift();
+        ReadyGift();
         string dataPath = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
         Engine.Quit();
 
