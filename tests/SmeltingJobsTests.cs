@@ -2,7 +2,7 @@ using System;
 using EngineHost;
 using Xunit;
 
-/// <summary>Rows H8, H9 and S1-S8: smelters and crafters, through the smelt panel's handlers.</summary>
+/// <summary>Smelters and crafters, through the smelt panel's handlers.</summary>
 public class SmeltingJobsTests
 {
     // A new game with 100K of every resource and the given projects researched (0 Smelter,
