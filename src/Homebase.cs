@@ -1133,27 +1133,27 @@ public class Homebase : MonoBehaviour
 			// This picks which of the up to four market slots holds this resource. A slot counts
 			// only if marketChangesInt[0] says that many changes are active. If none match, slot 0
 			// is used.
-			int tempInt2 = 0;
+			int marketSlot = 0;
 			if (tempInt == market.marketResourceInt[0, 0] && market.marketChangesInt[0] > 0)
 			{
-				tempInt2 = 0;
+				marketSlot = 0;
 			}
 			else if (tempInt == market.marketResourceInt[1, 0] && market.marketChangesInt[0] > 1)
 			{
-				tempInt2 = 1;
+				marketSlot = 1;
 			}
 			else if (tempInt == market.marketResourceInt[2, 0] && market.marketChangesInt[0] > 2)
 			{
-				tempInt2 = 2;
+				marketSlot = 2;
 			}
 			else if (tempInt == market.marketResourceInt[3, 0] && market.marketChangesInt[0] > 3)
 			{
-				tempInt2 = 3;
+				marketSlot = 3;
 			}
 			// Each badge adds 20 percent, and every other factor multiplies on top. Example: base
 			// 1450, 2 badges, market 1.5, project 1.15, prestige 1 gives 1450 * 1.4 * 1.5 * 1.15 =
 			// 3501.75.
-			resourceActualValue[tempInt] = ((resourceBaseValue[tempInt] * (1 + (0.2f * challenge.resourceBadges[tempInt]))) * market.marketResourceBonusAmount[tempInt2, 0]) * resourceBonusFromProjects * resourceBonusFromPrestige;
+			resourceActualValue[tempInt] = ((resourceBaseValue[tempInt] * (1 + (0.2f * challenge.resourceBadges[tempInt]))) * market.marketResourceBonusAmount[marketSlot, 0]) * resourceBonusFromProjects * resourceBonusFromPrestige;
 
 
 			// A zero market multiplier would wipe out the value, so the base value is used
