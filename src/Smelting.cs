@@ -368,9 +368,7 @@ public class Smelting : MonoBehaviour
                     {
                         // The int overload returns 0 to 99, and the test is <= 10, so this matches
                         // 11 values: an 11% chance of a second unit.
-                        int extraResourceRNG = UnityEngine.Random.Range(0, 100);
-
-                        if (extraResourceRNG <= 10)
+                        if (UnityEngine.Random.Range(0, 100) <= 10)
                         {
                             homebase.resourceCount[product[recipeNumber[i]]]++;
                             homebase.resourceGatheredTotal[product[recipeNumber[i]]]++;
