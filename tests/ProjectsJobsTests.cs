@@ -2,7 +2,7 @@ using System.Linq;
 using EngineHost;
 using Xunit;
 
-/// <summary>Rows R1, H16, H17, H18, X2 and X3: research, tasks, achievements and the project badge.</summary>
+/// <summary>Research, tasks, achievements and the project badge.</summary>
 public class ProjectsJobsTests
 {
     // A started new game with the first planets bought through their tiles.
