@@ -1564,16 +1564,16 @@ public class Managers : MonoBehaviour
         uiManager.DarkMatterUpdate();
 
 
-        bool InitialBuy = false;
+        bool slotFound = false;
 
         // Stops at the lowest free slot. The bot bypasses AssignManagerDetails, so it gets no
         // random class, gender, bio index or token charge.
-        for (int i = 0; i < managerOwnedBool.Length && InitialBuy == false; i++)
+        for (int i = 0; i < managerOwnedBool.Length && slotFound == false; i++)
         {
             if (managerOwnedBool[i] == false)
             {
                 managerSlotInt = i;
-                InitialBuy = true;
+                slotFound = true;
             }
         }
 
