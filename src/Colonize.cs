@@ -399,29 +399,29 @@ public class Colonize : MonoBehaviour
 	//////////////////////
 	public void IngredientsPicker()
 	{
-		int max = 0;
-		int max2 = 0;
+		int alloyMax = 0;
+		int itemMax = 0;
 
 		// Calculate the available range of ingredients
 		if (colonyMaxRequestAlloy[p] < (homebase.maxAlloyUnlocked + 1))
-			max = colonyMaxRequestAlloy[p] + 1;
+			alloyMax = colonyMaxRequestAlloy[p] + 1;
 		else
-			max = homebase.maxAlloyUnlocked + 1;
+			alloyMax = homebase.maxAlloyUnlocked + 1;
 
 		if (colonyMaxRequestItem[p] < (homebase.maxItemUnlocked + 1))
-			max2 = colonyMaxRequestItem[p] + 1;
+			itemMax = colonyMaxRequestItem[p] + 1;
 		else
-			max2 = homebase.maxItemUnlocked + 1;
+			itemMax = homebase.maxItemUnlocked + 1;
 
 		// Adjust the range based on the minimum requirement
 		if (colonyMinRequestAlloy[p] >= (homebase.maxAlloyUnlocked + 1))
-			max = colonyMinRequestAlloy[p] + 1;
+			alloyMax = colonyMinRequestAlloy[p] + 1;
 		if (colonyMinRequestItem[p] >= (homebase.maxItemUnlocked + 1))
-			max2 = colonyMinRequestItem[p] + 1;
+			itemMax = colonyMinRequestItem[p] + 1;
 
 		// Ensure item ingredients are not below a certain threshold
-		if (max2 <= 71 && planetColonyLevel[p] > 1)
-			max2 = 72;
+		if (itemMax <= 71 && planetColonyLevel[p] > 1)
+			itemMax = 72;
 
 		// Determine the number of required ingredients based on planet colony level
 		if (planetColonyLevel[p] == 0)
@@ -432,13 +432,13 @@ public class Colonize : MonoBehaviour
 			if (projects.projectUnlockedBool[2] == true)
 			{
 				// Project affects ingredient selection
-				ingredient[p, 0] = Random.Range(30, max);
-				ingredient[p, 1] = Random.Range(70, max2);
+				ingredient[p, 0] = Random.Range(30, alloyMax);
+				ingredient[p, 1] = Random.Range(70, itemMax);
 			}
 			else
 			{
 				ingredient[p, 0] = Random.Range(0, (homebase.maxOreUnlocked + 1));
-				ingredient[p, 1] = Random.Range(30, max);
+				ingredient[p, 1] = Random.Range(30, alloyMax);
 			}
 		}
 		else if (planetColonyLevel[p] >= 1 && planetColonyLevel[p] < 3)
@@ -450,29 +450,29 @@ public class Colonize : MonoBehaviour
 
 				if (ingredientsRequired[p] == 2)
 				{
-					ingredient[p, 0] = Random.Range(30, max);
-					ingredient[p, 1] = Random.Range(70, max2);
+					ingredient[p, 0] = Random.Range(30, alloyMax);
+					ingredient[p, 1] = Random.Range(70, itemMax);
 				}
 				else
 				{
 					// Select from three different ingredient types
-					ingredient[p, 0] = Random.Range(30, max);
-					ingredient[p, 1] = Random.Range(70, max2);
-					ingredient[p, 2] = Random.Range(70, max2);
+					ingredient[p, 0] = Random.Range(30, alloyMax);
+					ingredient[p, 1] = Random.Range(70, itemMax);
+					ingredient[p, 2] = Random.Range(70, itemMax);
 
 					while (ingredient[p, 1] == ingredient[p, 2])
-						ingredient[p, 2] = Random.Range(70, max2);
+						ingredient[p, 2] = Random.Range(70, itemMax);
 				}
 			}
 			else
 			{
 				ingredientsRequired[p] = 3;
 				ingredient[p, 0] = Random.Range(0, (homebase.maxOreUnlocked + 1));
-				ingredient[p, 1] = Random.Range(30, max);
-				ingredient[p, 2] = Random.Range(30, max);
+				ingredient[p, 1] = Random.Range(30, alloyMax);
+				ingredient[p, 2] = Random.Range(30, alloyMax);
 
 				while (ingredient[p, 1] == ingredient[p, 2])
-					ingredient[p, 2] = Random.Range(30, max);
+					ingredient[p, 2] = Random.Range(30, alloyMax);
 			}
 		}
 		else
@@ -482,26 +482,26 @@ public class Colonize : MonoBehaviour
 				// Project affects ingredient selection for advanced planet levels
 				ingredientsRequired[p] = (homebase.maxItemUnlocked >= 72) ? Random.Range(3, 5) : 3;
 
-				ingredient[p, 0] = Random.Range(30, max);
-				ingredient[p, 1] = Random.Range(30, max);
-				ingredient[p, 2] = Random.Range(70, max2);
-				ingredient[p, 3] = Random.Range(70, max2);
+				ingredient[p, 0] = Random.Range(30, alloyMax);
+				ingredient[p, 1] = Random.Range(30, alloyMax);
+				ingredient[p, 2] = Random.Range(70, itemMax);
+				ingredient[p, 3] = Random.Range(70, itemMax);
 
 				while (ingredient[p, 0] == ingredient[p, 1])
-					ingredient[p, 1] = Random.Range(30, max);
+					ingredient[p, 1] = Random.Range(30, alloyMax);
 
 				while (ingredient[p, 2] == ingredient[p, 3])
-					ingredient[p, 3] = Random.Range(70, max2);
+					ingredient[p, 3] = Random.Range(70, itemMax);
 			}
 			else
 			{
 				ingredientsRequired[p] = 3;
-				ingredient[p, 0] = Random.Range(30, max);
-				ingredient[p, 1] = Random.Range(70, max2);
-				ingredient[p, 2] = Random.Range(70, max2);
+				ingredient[p, 0] = Random.Range(30, alloyMax);
+				ingredient[p, 1] = Random.Range(70, itemMax);
+				ingredient[p, 2] = Random.Range(70, itemMax);
 
 				while (ingredient[p, 1] == ingredient[p, 2])
-					ingredient[p, 2] = Random.Range(70, max2);
+					ingredient[p, 2] = Random.Range(70, itemMax);
 			}
 		}
 	}
