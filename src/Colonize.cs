@@ -256,7 +256,6 @@ public class Colonize : MonoBehaviour
 			}
 		}
 	}
-	// ========== COLONY REQUEST MANAGEMENT ==========
 
 	public void NewRequest()
 	{
@@ -394,7 +393,6 @@ public class Colonize : MonoBehaviour
 		colonizePlanetIconObject[p].SetActive(true);
 		colonizeAvailableRequests++;
 	}
-	// ========== COLONY REQUEST MANAGEMENT ==========
 
 	//////////////////////
 	public void IngredientsPicker()
@@ -601,8 +599,6 @@ public class Colonize : MonoBehaviour
 		planetColonyLevel[p] = mineBonusCount[p] + speedBonusCount[p] + cargoBonusCount[p];
 	}
 
-	// ========== COLONY UPGRADE SYSTEM ==========
-
 	public void ColonyResourceRequirementCheckFunctionStarter()
 	{
 		StartCoroutine("ColonyResourceRequirementCheckFunction");
@@ -725,8 +721,6 @@ public class Colonize : MonoBehaviour
 			}
 		}
 	}
-
-	// ========== COLONY UPGRADE SYSTEM ==========
 
 	public void RemoveResources ()
 	{
