@@ -49,7 +49,6 @@ public class PrestigeJobsTests
     }
 
 
-    // G1
     [Fact]
     public void SellingTheGalaxyPaysItsCreditsAndBringsTheShipsBackIn()
     {
@@ -120,7 +119,6 @@ public class PrestigeJobsTests
         Assert.InRange(prestige.allGalaxiesValue, 1.02e9, 1.03e9);
     }
 
-    // G2
     [Fact]
     public void BuildingTheFirstRoomSpendsCreditsAndRaisesTheMineRate()
     {
@@ -179,7 +177,6 @@ public class PrestigeJobsTests
         Assert.False(prestige.notEnoughCreditsTextObject.activeSelf);
     }
 
-    // G3
     [Fact]
     public void UpgradingARoomRaisesItsBenefitAndTheDetailShowsIt()
     {
@@ -238,7 +235,6 @@ public class PrestigeJobsTests
         Assert.False(uiManager.prestigeRewardUpgradeButton[0].interactable);
     }
 
-    // G4
     [Fact]
     public void StartingAChallengeSellsTheGalaxyAndGivesADay()
     {
@@ -305,7 +301,6 @@ public class PrestigeJobsTests
         Assert.True(uiManager.prestigeChallengeCurrentlyActiveTextObject.activeSelf);
     }
 
-    // G5
     [Fact]
     public void EndingAChallengeEarlyFreezesItsTierAndCollectingPaysStars()
     {
@@ -357,7 +352,6 @@ public class PrestigeJobsTests
         Assert.Equal(1, challenge.challengesCompleted);
     }
 
-    // H15
     [Fact]
     public void AChallengeEndsAtItsDeadlineAndIsOfferedAgainThreeDaysAfterCollecting()
     {
