@@ -4,7 +4,7 @@ using EngineHost;
 using UnityEngine;
 using Xunit;
 
-public class PrestigeJobsTests
+public class PrestigeTests
 {
 
     // The galaxy is worth value in cash; the sell panel is opened from the bottom bar and the sale confirmed.
