@@ -599,7 +599,7 @@ public class Challenge : MonoBehaviour {
 
 			int k = 0;
 			starResourcesChosen = 0;
-			bool tempBool = false;
+			bool drawCounts = false;
 
 			for (int j = 0; j < homebase.resourceDiscovered.Length; j++) 
 
@@ -624,14 +624,14 @@ public class Challenge : MonoBehaviour {
 
 				{
 					if ((k < homebase.maxOreUnlockedOnce) || (k == 0) || (k < 5)) {
-						tempBool = true;
+						drawCounts = true;
 					}
 				} 
 				else if ((k >= 30) && (k < 70)) 
 
 				{
 					if ((k < homebase.maxAlloyUnlockedOnce) || (k < 35)) {
-						tempBool = true;
+						drawCounts = true;
 					}
 				} 
 				else if (k >= 70) 
@@ -639,7 +639,7 @@ public class Challenge : MonoBehaviour {
 				{
 
 					if ((k < homebase.maxItemUnlockedOnce) || (k < 75)) {
-						tempBool = true;
+						drawCounts = true;
 					}
 				}
 
@@ -652,12 +652,12 @@ public class Challenge : MonoBehaviour {
 					int _k = UnityEngine.Random.Range (0, 8);
 
 					k = starTileNumber [_k];
-					tempBool = true;
+					drawCounts = true;
 
 
 				}
 
-				if (tempBool == true) {
+				if (drawCounts == true) {
 
 					// Only the first star for a resource claims a new tile. Later stars just raise
 					// its count.
@@ -669,7 +669,7 @@ public class Challenge : MonoBehaviour {
 					resourceBadges [k] = resourceBadges [k] + 1;
 					badgePickInt [k] = badgePickInt [k] + 1;
 					i = i + 1;
-					tempBool = false;
+					drawCounts = false;
 				}
 			}
 

@@ -896,8 +896,8 @@ public class Prestige : MonoBehaviour
 		uiManager.prestigeRewardNewRoomArrow.SetActive(false);
 		prestigeConstructRoomOutline[0].SetActive(false);
 		prestigeConstructRoomOutline[1].SetActive(false);
-		int twoRoomsChosen = totalPrestigeRewards;
-		int twoRoomsChosenPartTwo = totalPrestigeRewards;
+		int firstRank = totalPrestigeRewards;
+		int secondRank = totalPrestigeRewards;
 
 		if (roomsBuilt < totalPrestigeRewards) {
 			allRoomsUnlockedTextObject.SetActive(false);
@@ -906,8 +906,8 @@ public class Prestige : MonoBehaviour
 				// pass picks the unbuilt room with the lowest rank. Ranks must be unique and below
 				// totalPrestigeRewards, the starting sentinel, or a room is never offered. With
 				// nothing built, the tiles show room 0 and room 3.
-				if (roomConstructionOrderInt[i] < twoRoomsChosen && !prestigeRewardUnlockedBool[i]) {
-					twoRoomsChosen = roomConstructionOrderInt[i];
+				if (roomConstructionOrderInt[i] < firstRank && !prestigeRewardUnlockedBool[i]) {
+					firstRank = roomConstructionOrderInt[i];
 					prestigeConstructRoomInt[0] = i;
 				}
 			}
@@ -915,8 +915,8 @@ public class Prestige : MonoBehaviour
 			if (roomsBuilt < totalPrestigeRewards - 1) {
 				for (int i = 0; i < totalPrestigeRewards; i++) {
 					// The second pick skips the first, so both tiles never show the same room.
-					if (roomConstructionOrderInt[i] < twoRoomsChosenPartTwo && !prestigeRewardUnlockedBool[i] && i != prestigeConstructRoomInt[0]) {
-						twoRoomsChosenPartTwo = roomConstructionOrderInt[i];
+					if (roomConstructionOrderInt[i] < secondRank && !prestigeRewardUnlockedBool[i] && i != prestigeConstructRoomInt[0]) {
+						secondRank = roomConstructionOrderInt[i];
 						prestigeConstructRoomInt[1] = i;
 					}
 				}
@@ -1009,14 +1009,14 @@ public class Prestige : MonoBehaviour
 	/// </summary>
 	public void CalculateTotalCreditsEarned()
 	{
-		int prestigeSpentCredits = 0;
-		prestigeSpentCredits = homebase.prestigeCurrency;
+		int creditsEarned = 0;
+		creditsEarned = homebase.prestigeCurrency;
 
 		for (int i = 0; i < prestigeRewardUnlockedBool.Length; i++) {
 			if (prestigeRewardUnlockedBool[i]) {
 				for (int j = 1; j < prestigeRewardLevel[i]; j++) {
 					int upgradeCost = Mathf.RoundToInt((j + prestigeRewardBaseUpgradeCost[i]) * Mathf.Pow(1.2f, (j + prestigeRewardCostIncreaseFactor[i])));
-					prestigeSpentCredits += upgradeCost;
+					creditsEarned += upgradeCost;
 
 				}
 			}
@@ -1025,11 +1025,11 @@ public class Prestige : MonoBehaviour
 
 		for (int i = 0; i < (roomsBuilt); i++) {
 			int roomPurchaseCost = Mathf.RoundToInt((i + 2) * Mathf.Pow(1.35f, (i + 2)) - 1);
-			prestigeSpentCredits += roomPurchaseCost;
+			creditsEarned += roomPurchaseCost;
 
 		}
 
-		prestigePointsEarned = prestigeSpentCredits;
+		prestigePointsEarned = creditsEarned;
 	}
 
 
