@@ -649,9 +649,7 @@ public class Challenge : MonoBehaviour {
 				if (starResourcesChosen >= 8) 
 
 				{
-					int _k = UnityEngine.Random.Range (0, 8);
-
-					k = starTileNumber [_k];
+					k = starTileNumber [UnityEngine.Random.Range (0, 8)];
 					drawCounts = true;
 
 

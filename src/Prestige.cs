@@ -1009,8 +1009,7 @@ public class Prestige : MonoBehaviour
 	/// </summary>
 	public void CalculateTotalCreditsEarned()
 	{
-		int creditsEarned = 0;
-		creditsEarned = homebase.prestigeCurrency;
+		int creditsEarned = homebase.prestigeCurrency;
 
 		for (int i = 0; i < prestigeRewardUnlockedBool.Length; i++) {
 			if (prestigeRewardUnlockedBool[i]) {
@@ -1023,7 +1022,7 @@ public class Prestige : MonoBehaviour
 
 		}
 
-		for (int i = 0; i < (roomsBuilt); i++) {
+		for (int i = 0; i < roomsBuilt; i++) {
 			int roomPurchaseCost = Mathf.RoundToInt((i + 2) * Mathf.Pow(1.35f, (i + 2)) - 1);
 			creditsEarned += roomPurchaseCost;
 
