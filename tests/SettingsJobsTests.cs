@@ -9,7 +9,6 @@ public class SettingsJobsTests
 {
 
 
-    // U1
     [Fact]
     public void ConsentNeedsTheTickAndStartsTheNarratorOnce()
     {
@@ -34,7 +33,6 @@ public class SettingsJobsTests
         Assert.True(Engine.Get<Dialogue>().dialogueEnabledBool);
     }
 
-    // U2
     [Fact]
     public void TheTutorialStepsFollowTheFirstTapsAndASkipClosesTheLine()
     {
@@ -80,7 +78,6 @@ public class SettingsJobsTests
         Assert.Equal(6, dialogue.currentTextInt);
     }
 
-    // U5
     [Fact]
     public void AudioBatterySaverAndNotificationsAreKeptAcrossARestart()
     {
@@ -129,7 +126,6 @@ public class SettingsJobsTests
         Assert.Empty(manager.Scheduled);
     }
 
-    // U6
     [Fact]
     public void HelpCreditsAndTheChangeLogOpenAndClose()
     {
@@ -148,7 +144,6 @@ public class SettingsJobsTests
         Assert.False(uimanager.helpPanelOpenBool || uimanager.creditsPanelOpenBool || uimanager.changeLogOpenBool);
     }
 
-    // U7
     [Fact]
     public void EachExternalLinkOpensAPage()
     {
@@ -166,7 +161,6 @@ public class SettingsJobsTests
         Assert.Equal(6, opened.Distinct().Count());
     }
 
-    // U8
     [Fact]
     public void TheRatePromptFollowsTheFirstPanelCloseAfterTheSeventhPlanet()
     {
@@ -213,7 +207,6 @@ public class SettingsJobsTests
         Assert.False(homebase.ratePanel.activeSelf);
     }
 
-    // U9
     [Fact]
     public void TheStatsTabsShowTheCurrentGalaxyLegacyAndPastGalaxies()
     {
@@ -249,7 +242,6 @@ public class SettingsJobsTests
         Assert.Equal("Not Available Yet", uimanager.statsNextChallengeTimeText.text);
     }
 
-    // U11
     [Fact]
     public void PinchAndZoomButtonsScaleTheMapBetweenItsLimits()
     {
@@ -276,7 +268,6 @@ public class SettingsJobsTests
         Assert.Equal(1f, zoom.spaceCanvas.localScale.x, 3);
     }
 
-    // U12
     [Fact]
     public void TheBackButtonClosesOnePanelPerPressInTheCodesOrder()
     {
@@ -325,7 +316,6 @@ public class SettingsJobsTests
         Assert.Empty(Engine.Exceptions);
     }
 
-    // U13
     [Fact]
     public void BackWithNothingOpenOffersTheExitScreen()
     {
@@ -342,7 +332,6 @@ public class SettingsJobsTests
         Assert.True(Application.quitRequested);
     }
 
-    // D1
     [Fact]
     public void TheDevPanelGrantsCurrenciesAndResources()
     {
@@ -369,7 +358,6 @@ public class SettingsJobsTests
         Assert.False(uimanager.devPanel.activeSelf);
     }
 
-    // D2
     [Fact]
     public void GameSpeedCheatsScaleMiningShipsAndSmelters()
     {
@@ -389,7 +377,6 @@ public class SettingsJobsTests
         Assert.Equal(1f, Engine.Get<Smelting>().smeltSpeedBonusTotal, 3);
     }
 
-    // D3
     [Fact]
     public void TimeSkipsEndTheChallengeAndReadyTheNextChallengeAndGift()
     {
