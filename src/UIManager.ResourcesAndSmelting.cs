@@ -607,7 +607,7 @@ public partial class UIManager : MonoBehaviour
 			}
 			// Under overdrive on smelter 0 the displayed time is halved, so 90 s shows as "45s".
 			// This factor is 2, while the ingredient factor elsewhere is 1.5.
-			smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds((double)(smelting.secondsRequiredAfterBonus[0] / num));
+			smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds(smelting.secondsRequiredAfterBonus[0] / num);
 			if (smeltRecipeTimeRequiredTimeSpan.TotalSeconds < 60.0)
 			{
 				smeltRecipeTimeRequiredText[0].text = string.Concat(new object[]
@@ -631,7 +631,7 @@ public partial class UIManager : MonoBehaviour
 			{
 				if (smelting.recipeUnlocked[i])
 				{
-					smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds((double)(smelting.secondsRequiredAfterBonus[i] / num));
+					smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds(smelting.secondsRequiredAfterBonus[i] / num);
 					// Times under a minute show as "Xs", under an hour as "Xm Ys", and otherwise
 					// as "Xh Ym".
 					if (smeltRecipeTimeRequiredTimeSpan.TotalSeconds < 60.0)
@@ -673,7 +673,7 @@ public partial class UIManager : MonoBehaviour
 			if (crafting.recipeUnlocked[j])
 			{
 				// Crafting times are shown without the overdrive factor.
-				smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds((double)crafting.secondsRequiredAfterBonus[j]);
+				smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds(crafting.secondsRequiredAfterBonus[j]);
 				if (smeltRecipeTimeRequiredTimeSpan.TotalSeconds < 60.0)
 				{
 					craftRecipeTimeRequiredText[j].text = string.Concat(new object[]
