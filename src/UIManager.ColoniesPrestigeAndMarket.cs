@@ -93,8 +93,8 @@ public partial class UIManager : MonoBehaviour
             {
                 // Each colony level needs another 25 planet levels. Colony level 0 needs 25, and
                 // colony level 2 needs 75.
-                float tempValueF = 25 + 25 * colonize.planetColonyLevel[IntSelect.planetSelectInt];
-                colonize.colonizePlanetLevelRequirementText.text = "Upgrade planet to level " + tempValueF.ToString("f0") + " to increase colony level";
+                float planetLevelRequired = 25 + 25 * colonize.planetColonyLevel[IntSelect.planetSelectInt];
+                colonize.colonizePlanetLevelRequirementText.text = "Upgrade planet to level " + planetLevelRequired.ToString("f0") + " to increase colony level";
             }
             else
             {
@@ -754,20 +754,20 @@ public partial class UIManager : MonoBehaviour
         {
             // This is midnight of the day the current market event started, read on each pass, so
             // the three targets below are the ends of its block, as MarketChangeChecker sees them.
-            DateTime tempDateTime = market.marketCurrentEventStartTime.Date;
+            DateTime eventDay = market.marketCurrentEventStartTime.Date;
             // The three time blocks end at 08:00, 16:00 and the following midnight. The label
             // chosen below must stay in step with these offsets.
             if (market.timeBlockInt == 0)
             {
-                market.timeUntilNextMarketChange = tempDateTime.AddHours(8) - System.DateTime.Now;
+                market.timeUntilNextMarketChange = eventDay.AddHours(8) - System.DateTime.Now;
             }
             else if(market.timeBlockInt == 1)
             {
-                market.timeUntilNextMarketChange = tempDateTime.AddHours(16) - System.DateTime.Now;
+                market.timeUntilNextMarketChange = eventDay.AddHours(16) - System.DateTime.Now;
             }
             else
             {
-                market.timeUntilNextMarketChange = tempDateTime.AddDays(1) - System.DateTime.Now;
+                market.timeUntilNextMarketChange = eventDay.AddDays(1) - System.DateTime.Now;
             }
             
 

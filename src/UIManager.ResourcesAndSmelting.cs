@@ -499,22 +499,22 @@ public partial class UIManager : MonoBehaviour
 			recipeSmeltScrollRectObject.SetActive(true);
 			recipeCraftScrollRectObject.SetActive(false);
 			recipePanelTitleText.text = "SMELTING RECIPES";
-			float num;
+			float overdriveFactor;
 			if (smelting.overdriveBool && IntSelect.smelterSelectInt == 0)
 			{
-				num = 1.5f;
+				overdriveFactor = 1.5f;
 				smelting.overdriveActiveRecipeTextObject.SetActive(true);
 			}
 			else
 			{
-				num = 1f;
+				overdriveFactor = 1f;
 				smelting.overdriveActiveRecipeTextObject.SetActive(false);
 			}
 			// Under overdrive on smelter 0 every required count is scaled by 1.5, so a need of 20
 			// shows as "30". Crafting counts are never scaled.
-			recipeSmeltResourceCountRequiredText0[0].text = (smelting.ingredientCountRequired[0, 0] * num).ToString("f0");
-			recipeSmeltResourceCountRequiredText1[0].text = (smelting.ingredientCountRequired[0, 1] * num).ToString("f0");
-			recipeSmeltResourceCountRequiredText2[0].text = (smelting.ingredientCountRequired[0, 2] * num).ToString("f0");
+			recipeSmeltResourceCountRequiredText0[0].text = (smelting.ingredientCountRequired[0, 0] * overdriveFactor).ToString("f0");
+			recipeSmeltResourceCountRequiredText1[0].text = (smelting.ingredientCountRequired[0, 1] * overdriveFactor).ToString("f0");
+			recipeSmeltResourceCountRequiredText2[0].text = (smelting.ingredientCountRequired[0, 2] * overdriveFactor).ToString("f0");
 			// Tile i appears only once recipe i-1 is unlocked and i is within smeltMaxResourceInt,
 			// so recipes open one after another. Tile 0 is never hidden here. A shown but locked
 			// tile displays its unlock price and cannot be pressed.
@@ -529,9 +529,9 @@ public partial class UIManager : MonoBehaviour
 						recipeUnlockObject[i].SetActive(false);
 						for (int j = 0; j < smelting.ingredientsRequired[i]; j++)
 						{
-							recipeSmeltResourceCountRequiredText0[i].text = (smelting.ingredientCountRequired[i, 0] * num).ToString("f0");
-							recipeSmeltResourceCountRequiredText1[i].text = (smelting.ingredientCountRequired[i, 1] * num).ToString("f0");
-							recipeSmeltResourceCountRequiredText2[i].text = (smelting.ingredientCountRequired[i, 2] * num).ToString("f0");
+							recipeSmeltResourceCountRequiredText0[i].text = (smelting.ingredientCountRequired[i, 0] * overdriveFactor).ToString("f0");
+							recipeSmeltResourceCountRequiredText1[i].text = (smelting.ingredientCountRequired[i, 1] * overdriveFactor).ToString("f0");
+							recipeSmeltResourceCountRequiredText2[i].text = (smelting.ingredientCountRequired[i, 2] * overdriveFactor).ToString("f0");
 						}
 					}
 					else
@@ -596,18 +596,18 @@ public partial class UIManager : MonoBehaviour
 		{
 			smelting.SmelterSpeedBonusTotalCalc();
 			smelting.CalculateAllRecipeTimes();
-			float num;
+			float overdriveFactor;
 			if (smelting.overdriveBool && IntSelect.smelterSelectInt == 0)
 			{
-				num = 2f;
+				overdriveFactor = 2f;
 			}
 			else
 			{
-				num = 1f;
+				overdriveFactor = 1f;
 			}
 			// Under overdrive on smelter 0 the displayed time is halved, so 90 s shows as "45s".
 			// This factor is 2, while the ingredient factor elsewhere is 1.5.
-			smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds(smelting.secondsRequiredAfterBonus[0] / num);
+			smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds(smelting.secondsRequiredAfterBonus[0] / overdriveFactor);
 			if (smeltRecipeTimeRequiredTimeSpan.TotalSeconds < 60.0)
 			{
 				smeltRecipeTimeRequiredText[0].text = string.Concat(new object[]
@@ -631,7 +631,7 @@ public partial class UIManager : MonoBehaviour
 			{
 				if (smelting.recipeUnlocked[i])
 				{
-					smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds(smelting.secondsRequiredAfterBonus[i] / num);
+					smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds(smelting.secondsRequiredAfterBonus[i] / overdriveFactor);
 					// Times under a minute show as "Xs", under an hour as "Xm Ys", and otherwise
 					// as "Xh Ym".
 					if (smeltRecipeTimeRequiredTimeSpan.TotalSeconds < 60.0)
@@ -743,24 +743,24 @@ public partial class UIManager : MonoBehaviour
 				smeltIngredientImage1[k].sprite = resourceSpriteArray[smelting.ingredient[IntSelect.recipeSelectInt, 1]];
 				smeltIngredientImage2[k].sprite = resourceSpriteArray[smelting.ingredient[IntSelect.recipeSelectInt, 2]];
 			}
-			float num;
+			float overdriveFactor;
 			if (smelting.overdriveBool && k == 0)
 			{
-				num = 1.5f;
+				overdriveFactor = 1.5f;
 			}
 			else
 			{
-				num = 1f;
+				overdriveFactor = 1f;
 			}
 			// Shows held over required, with the same 1.5 overdrive factor on smelter 0. For
 			// example, 45 held and a need of 20 shows "45/30".
-			smeltIngredientCountText0[IntSelect.smelterSelectInt].text = Converter.Instance.GetNumberIntoString(homebase.resourceCount[smelting.ingredient[IntSelect.recipeSelectInt, 0]]) + "/" + Converter.Instance.GetNumberIntoString(smelting.ingredientCountRequired[IntSelect.recipeSelectInt, 0] * num);
+			smeltIngredientCountText0[IntSelect.smelterSelectInt].text = Converter.Instance.GetNumberIntoString(homebase.resourceCount[smelting.ingredient[IntSelect.recipeSelectInt, 0]]) + "/" + Converter.Instance.GetNumberIntoString(smelting.ingredientCountRequired[IntSelect.recipeSelectInt, 0] * overdriveFactor);
 			if (smelting.ingredientsRequired[IntSelect.recipeSelectInt] >= 2)
 			{
-				smeltIngredientCountText1[IntSelect.smelterSelectInt].text = Converter.Instance.GetNumberIntoString(homebase.resourceCount[smelting.ingredient[IntSelect.recipeSelectInt, 1]]) + "/" + Converter.Instance.GetNumberIntoString(smelting.ingredientCountRequired[IntSelect.recipeSelectInt, 1] * num);
+				smeltIngredientCountText1[IntSelect.smelterSelectInt].text = Converter.Instance.GetNumberIntoString(homebase.resourceCount[smelting.ingredient[IntSelect.recipeSelectInt, 1]]) + "/" + Converter.Instance.GetNumberIntoString(smelting.ingredientCountRequired[IntSelect.recipeSelectInt, 1] * overdriveFactor);
 				if (smelting.ingredientsRequired[IntSelect.recipeSelectInt] == 3)
 				{
-					smeltIngredientCountText2[IntSelect.smelterSelectInt].text = Converter.Instance.GetNumberIntoString(homebase.resourceCount[smelting.ingredient[IntSelect.recipeSelectInt, 2]]) + "/" + Converter.Instance.GetNumberIntoString(smelting.ingredientCountRequired[IntSelect.recipeSelectInt, 2] * num);
+					smeltIngredientCountText2[IntSelect.smelterSelectInt].text = Converter.Instance.GetNumberIntoString(homebase.resourceCount[smelting.ingredient[IntSelect.recipeSelectInt, 2]]) + "/" + Converter.Instance.GetNumberIntoString(smelting.ingredientCountRequired[IntSelect.recipeSelectInt, 2] * overdriveFactor);
 				}
 			}
 			smeltProductImage[IntSelect.smelterSelectInt].sprite = resourceSpriteArray[smelting.product[IntSelect.recipeSelectInt]];
