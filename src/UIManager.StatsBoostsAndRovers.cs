@@ -559,8 +559,7 @@ public partial class UIManager : MonoBehaviour {
 		{
 			// Random.Range with ints excludes the upper bound and gives 0–99, so "< 16" is a 16%
 			// chance. The starter and exodus checks below give 17% and 12%.
-			int randomPanelNum = UnityEngine.Random.Range(0,100);
-			if(randomPanelNum < 16)
+			if(UnityEngine.Random.Range(0,100) < 16)
 			{
 				homebase.epicPackSpecificPanel.SetActive(true);
 				homebase.epicPackSpecificPanelOpenBool = true;
@@ -573,8 +572,7 @@ public partial class UIManager : MonoBehaviour {
 			// been reached.
 			if(prestige.galaxiesSold > 0 || planets.bestPlanetUnlockedEver > 7)
 			{
-				int randomPanelNum2 = UnityEngine.Random.Range(0,100);
-				if(randomPanelNum2 < 17)
+				if(UnityEngine.Random.Range(0,100) < 17)
 				{
 					homebase.starterPackSpecificPanel.SetActive(true);
 					homebase.starterPackSpecificPanelOpenBool = true;
@@ -589,8 +587,7 @@ public partial class UIManager : MonoBehaviour {
 		{
 			if(prestige.galaxiesSold > 0 || planets.bestPlanetUnlockedEver > 7)
 			{
-				int randomPanelNum3 = UnityEngine.Random.Range(0,100);
-				if(randomPanelNum3 < 12)
+				if(UnityEngine.Random.Range(0,100) < 12)
 				{
 					homebase.exodusPackSpecificPanel.SetActive(true);
 					homebase.exodusPackSpecificPanelOpenBool = true;
