@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Start-up consent, tutorial, settings, help and links, rate prompt, stats, zoom, back button, exit and the dev panel.</summary>
-public class SettingsJobsTests
+public class SettingsTests
 {
 
 
