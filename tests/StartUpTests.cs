@@ -2,7 +2,7 @@ using System.IO;
 using EngineHost;
 using Xunit;
 
-public class StartUpJobsTests
+public class StartUpTests
 {
     [Fact]
     public void TheHudCashCountsUpToTheNewCashThenStops()
