@@ -98,9 +98,8 @@ public class Ads : MonoBehaviour {
     }
 
     public void TriggerAd() {
-        int a = UnityEngine.Random.Range(0, 100);
         // Range(0, 100) returns 0 to 99, so cash comes up 70% of the time and dark matter 30%.
-        if (a < 70) {
+        if (UnityEngine.Random.Range(0, 100) < 70) {
             rewardIsDarkMatterBool = false;
         } else {
             rewardIsDarkMatterBool = true;
@@ -117,8 +116,7 @@ public class Ads : MonoBehaviour {
             if (System.DateTime.Now > lastAdWatchedDate.AddSeconds(360d) && homebase.planetsUnlocked > 2) {
                 // Players with ads disabled still get offers even when no video is ready.
                 if (Advertisement.IsReady("rewardedVideo") || homebase.disableAdsUnlockedBool) {
-                    int a = UnityEngine.Random.Range(0, 100);
-                    if (a > 70) {
+                    if (UnityEngine.Random.Range(0, 100) > 70) {
                         TriggerAd();
                     }
                 }
