@@ -127,9 +127,9 @@ public class Ads : MonoBehaviour {
 
     public void ShowRewardedAd() {
         if (Advertisement.IsReady("rewardedVideo")) {
-            ShowOptions a = new ShowOptions();
-            a.resultCallback = HandleShowResult;
-            Advertisement.Show("rewardedVideo", a);
+            ShowOptions options = new ShowOptions();
+            options.resultCallback = HandleShowResult;
+            Advertisement.Show("rewardedVideo", options);
         } else {
             adErrorPanel.SetActive(true);
             // The flag is cleared so a later ad is not treated as a boost ad.
