@@ -65,14 +65,14 @@ public class GPG_CloudSaveSystem : MonoBehaviour
     	// when a save waits for this read).
     	m_saving = false;
         ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(m_saveName,
-            DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, ReadFromCloud2);
+            DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, SavedGameOpenedForRead);
     }
 
-    private void ReadFromCloud2(SavedGameRequestStatus status, ISavedGameMetadata game)
+    private void SavedGameOpenedForRead(SavedGameRequestStatus status, ISavedGameMetadata game)
     {
         if (status == SavedGameRequestStatus.Success)
         {
-            ((PlayGamesPlatform)Social.Active).SavedGame.ReadBinaryData(game, ReadFromCloud3);
+            ((PlayGamesPlatform)Social.Active).SavedGame.ReadBinaryData(game, SavedGameDataRead);
         }
         else
         {
@@ -81,7 +81,7 @@ public class GPG_CloudSaveSystem : MonoBehaviour
         }
     }
 
-    private void ReadFromCloud3(SavedGameRequestStatus status, byte[] data)
+    private void SavedGameDataRead(SavedGameRequestStatus status, byte[] data)
     {
         if (status == SavedGameRequestStatus.Success)
         {
@@ -133,7 +133,7 @@ public class GPG_CloudSaveSystem : MonoBehaviour
         if (PlayGamesPlatform.Instance.localUser.authenticated)
         {
 			// The check below needs the cloud figures, so this call only starts the read, and
-			// ReadFromCloud3 calls this again once they are in.
+			// SavedGameDataRead calls this again once they are in.
 			if (!m_saveAfterRead)
 			{
 				m_saveAfterRead = true;
