@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-public class ServicesJobsTests
+public class ServicesTests
 {
     [Fact]
     public void AWatchedAdPaysItsRewardAndATokenOnce()
