@@ -3,7 +3,7 @@ using System.Linq;
 using EngineHost;
 using Xunit;
 
-public class RewardsJobsTests
+public class RewardsTests
 {
     // A new game with task 5 done, polled once so the first gift is ready.
     static DailyGift ReadyGift()

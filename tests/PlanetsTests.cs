@@ -5,14 +5,14 @@ using Xunit;
 /// <summary>
 /// Planets, ships, mining and selling.
 /// </summary>
-public class PlanetsJobsTests
+public class PlanetsTests
 {
     readonly Homebase homebase;
     readonly Planets planets;
     readonly UIManager uimanager;
 
     // A new game with the first planet unlocked by its tap (cash 99 left).
-    public PlanetsJobsTests()
+    public PlanetsTests()
     {
         Scene.Load();
         homebase = Engine.Get<Homebase>();

@@ -3,7 +3,7 @@ using EngineHost;
 using Xunit;
 
 /// <summary>Smelters and crafters, through the smelt panel's handlers.</summary>
-public class SmeltingJobsTests
+public class SmeltingTests
 {
     // A new game with 100K of every resource and the given projects researched (0 Smelter,
     // 2 Crafter, 67 Furnace Overdrive), as the project panel's Research button does.

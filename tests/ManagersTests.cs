@@ -2,7 +2,7 @@ using EngineHost;
 using UnityEngine;
 using Xunit;
 
-public class ManagersJobsTests
+public class ManagersTests
 {
     // A new game with planets 0 and 1 bought, the Management project done and planet 0's manager
     // panel open.

@@ -3,7 +3,7 @@ using EngineHost;
 using Xunit;
 
 /// <summary>Research, tasks, achievements and the project badge.</summary>
-public class ProjectsJobsTests
+public class ProjectsTests
 {
     // A started new game with the first planets bought through their tiles.
     static UIManager NewGame(int planetCount)
