@@ -55,9 +55,9 @@ public class Boosts : MonoBehaviour
 
     // The planet and production boosts run 300 s and the ad boost 3600 s, as the boost panel's
     // timers count them down. A time warp credits one hour of idle time.
-    const float planetBoostSeconds = 300;
-    const float productionBoostSeconds = 300;
-    const float adBoostSeconds = 3600;
+    public const float planetBoostSeconds = 300;
+    public const float productionBoostSeconds = 300;
+    public const float adBoostSeconds = 3600;
     const float timeWarpSeconds = 3600;
 
     public WaitForSeconds timer = new WaitForSeconds(1f);

@@ -733,7 +733,7 @@ public class Homebase : MonoBehaviour
 			boosts.planetBoostSecUsed = saveLoad.oldDate - boosts.planetBoostStartDate;
 			// The boost is taken to last 300 seconds. What remained of it at close is 300 minus
 			// the time already used. Example: started 120 s before close leaves 180 s.
-			boosts.planetBoostSecRemainingBeforeClosed = 300 - (float)boosts.planetBoostSecUsed.TotalSeconds;
+			boosts.planetBoostSecRemainingBeforeClosed = Boosts.planetBoostSeconds - (float)boosts.planetBoostSecUsed.TotalSeconds;
 			// These boost multipliers hold only while the boosted planet is recalculated, and they
 			// are put back to 1 further down.
 			boosts.boostMiningSpeedBonus[boosts.planetBoostedInt] = 8;

@@ -99,7 +99,7 @@ public partial class UIManager : MonoBehaviour {
                 // The boost lasts 300 s from its start date, measured against local DateTime.Now,
                 // so one started 250 s ago shows "0m 50s". The remaining time is also stored back
                 // into boosts.
-                boosts.productionBoostTimeLeft = boosts.productionBoostStartDate.AddSeconds (300) - DateTime.Now;
+                boosts.productionBoostTimeLeft = boosts.productionBoostStartDate.AddSeconds (Boosts.productionBoostSeconds) - DateTime.Now;
                 smelting.smeltProductionBoostTimeLeft.text = boosts.productionBoostTimeLeft.Minutes + "m " + boosts.productionBoostTimeLeft.Seconds + "s";
 
             } else {
@@ -191,7 +191,7 @@ public partial class UIManager : MonoBehaviour {
             if (boosts.productionBoostActive == true) {
 
                 smelting.smeltProductionBoostActiveObject.SetActive (true);
-                boosts.productionBoostTimeLeft = boosts.productionBoostStartDate.AddSeconds (300) - DateTime.Now;
+                boosts.productionBoostTimeLeft = boosts.productionBoostStartDate.AddSeconds (Boosts.productionBoostSeconds) - DateTime.Now;
                 smelting.smeltProductionBoostTimeLeft.text = boosts.productionBoostTimeLeft.Minutes + "m " + boosts.productionBoostTimeLeft.Seconds + "s";
 
             } else {

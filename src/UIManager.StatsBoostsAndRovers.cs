@@ -455,7 +455,7 @@ public partial class UIManager : MonoBehaviour {
 		// runs 3600 s.
 		while(boostPanelOpenBool)
 		{
-			boosts.planetBoostTimeLeft = (boosts.planetBoostStartDate.AddSeconds(5*60)) - DateTime.Now;
+			boosts.planetBoostTimeLeft = (boosts.planetBoostStartDate.AddSeconds(Boosts.planetBoostSeconds)) - DateTime.Now;
 			if(boosts.planetBoostTimeLeft.TotalSeconds < 60)
 			{
 				planetBoostTimerText.text = boosts.planetBoostTimeLeft.Seconds + "s";
@@ -473,7 +473,7 @@ public partial class UIManager : MonoBehaviour {
 		boostButton[3].interactable = false;
 		while(boostPanelOpenBool)
 		{
-			boosts.productionBoostTimeLeft = (boosts.productionBoostStartDate.AddSeconds(5*60)) - DateTime.Now;
+			boosts.productionBoostTimeLeft = (boosts.productionBoostStartDate.AddSeconds(Boosts.productionBoostSeconds)) - DateTime.Now;
 			if(boosts.productionBoostTimeLeft.TotalSeconds < 60)
 			{
 				productionBoostTimerText.text = boosts.productionBoostTimeLeft.Seconds + "s";
@@ -491,7 +491,7 @@ public partial class UIManager : MonoBehaviour {
 		boostButton[4].interactable = false;
 		while(boostPanelOpenBool)
 		{
-			boosts.adBoostTimeLeft = (boosts.adBoostStartDate.AddSeconds(60*60)) - DateTime.Now;
+			boosts.adBoostTimeLeft = (boosts.adBoostStartDate.AddSeconds(Boosts.adBoostSeconds)) - DateTime.Now;
 			if(boosts.adBoostTimeLeft.TotalSeconds < 60)
 			{
 				adBoostTimerText.text = boosts.adBoostTimeLeft.Seconds + "s";
