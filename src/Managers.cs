@@ -1365,7 +1365,7 @@ public class Managers : MonoBehaviour
     {
         // Reads the label directly. NameChangeChecker has kept the accept button disabled outside
         // 1 to 12 characters.
-        nameChangeString = nameChangeText.text.ToString();
+        nameChangeString = nameChangeText.text;
         managerName[IntSelect.managerSelectInt] = nameChangeString;
         //DON"T NEED TO CALCULATE STATS OR DISPLAY PLANET PANEL
 
@@ -1391,7 +1391,7 @@ public class Managers : MonoBehaviour
     {
         while (true)
         {
-            nameChangeString = nameChangeText.text.ToString();
+            nameChangeString = nameChangeText.text;
 
             // Accept is enabled for 1 to 12 characters and re-checked every 0.2 seconds while the
             // panel is open.
