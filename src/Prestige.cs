@@ -579,7 +579,6 @@ public class Prestige : MonoBehaviour
 		}
 
 		if (prestigeRewardUnlockedBool[11]) {
-			baseNumber = prestigeRewardBenefitBase[11] + (0.04f * (prestigeRewardLevel[11] - 1));
 			prestigeRewardBenefit[11] = 0.9f - (0.04f * (prestigeRewardLevel[11] - 1));
 			// The multiplier is below 1, so the text carries its own minus sign: 0.9 shows as
 			// -10%.
@@ -591,7 +590,6 @@ public class Prestige : MonoBehaviour
 		}
 
 		if (prestigeRewardUnlockedBool[12]) {
-			baseNumber = prestigeRewardBenefitBase[12] + (0.04f * (prestigeRewardLevel[12] - 1));
 			prestigeRewardBenefit[12] = 0.9f - (0.04f * (prestigeRewardLevel[12] - 1));
 			prestigeRewardBenefitString[12] = "Crafting Prices " + ((prestigeRewardBenefit[12] - 1) * 100f).ToString("f0") + "%";
 		}
