@@ -610,21 +610,11 @@ public partial class UIManager : MonoBehaviour
 			smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds(smelting.secondsRequiredAfterBonus[0] / overdriveFactor);
 			if (smeltRecipeTimeRequiredTimeSpan.TotalSeconds < 60.0)
 			{
-				smeltRecipeTimeRequiredText[0].text = string.Concat(new object[]
-				{
-					smeltRecipeTimeRequiredTimeSpan.Seconds,
-					"s"
-				});
+				smeltRecipeTimeRequiredText[0].text = smeltRecipeTimeRequiredTimeSpan.Seconds + "s";
 			}
 			else if (smeltRecipeTimeRequiredTimeSpan.TotalSeconds >= 60.0 && smeltRecipeTimeRequiredTimeSpan.TotalSeconds < 3600.0)
 			{
-				smeltRecipeTimeRequiredText[0].text = string.Concat(new object[]
-				{
-					smeltRecipeTimeRequiredTimeSpan.Minutes,
-					"m ",
-					smeltRecipeTimeRequiredTimeSpan.Seconds,
-					"s"
-				});
+				smeltRecipeTimeRequiredText[0].text = smeltRecipeTimeRequiredTimeSpan.Minutes + "m " + smeltRecipeTimeRequiredTimeSpan.Seconds + "s";
 			}
 			// Only unlocked recipes get a time; locked tiles keep whatever text they already had.
 			for (int i = 0; i < smelting.recipeUnlocked.Length; i++)
@@ -636,31 +626,15 @@ public partial class UIManager : MonoBehaviour
 					// as "Xh Ym".
 					if (smeltRecipeTimeRequiredTimeSpan.TotalSeconds < 60.0)
 					{
-						smeltRecipeTimeRequiredText[i].text = string.Concat(new object[]
-						{
-							smeltRecipeTimeRequiredTimeSpan.Seconds,
-							"s"
-						});
+						smeltRecipeTimeRequiredText[i].text = smeltRecipeTimeRequiredTimeSpan.Seconds + "s";
 					}
 					else if (smeltRecipeTimeRequiredTimeSpan.TotalSeconds >= 60.0 && smeltRecipeTimeRequiredTimeSpan.TotalSeconds < 3600.0)
 					{
-						smeltRecipeTimeRequiredText[i].text = string.Concat(new object[]
-						{
-							smeltRecipeTimeRequiredTimeSpan.Minutes,
-							"m ",
-							smeltRecipeTimeRequiredTimeSpan.Seconds,
-							"s"
-						});
+						smeltRecipeTimeRequiredText[i].text = smeltRecipeTimeRequiredTimeSpan.Minutes + "m " + smeltRecipeTimeRequiredTimeSpan.Seconds + "s";
 					}
 					else
 					{
-						smeltRecipeTimeRequiredText[i].text = string.Concat(new object[]
-						{
-							smeltRecipeTimeRequiredTimeSpan.Hours,
-							"h ",
-							smeltRecipeTimeRequiredTimeSpan.Minutes,
-							"m"
-						});
+						smeltRecipeTimeRequiredText[i].text = smeltRecipeTimeRequiredTimeSpan.Hours + "h " + smeltRecipeTimeRequiredTimeSpan.Minutes + "m";
 					}
 				}
 			}
@@ -676,31 +650,15 @@ public partial class UIManager : MonoBehaviour
 				smeltRecipeTimeRequiredTimeSpan = TimeSpan.FromSeconds(crafting.secondsRequiredAfterBonus[j]);
 				if (smeltRecipeTimeRequiredTimeSpan.TotalSeconds < 60.0)
 				{
-					craftRecipeTimeRequiredText[j].text = string.Concat(new object[]
-					{
-						smeltRecipeTimeRequiredTimeSpan.Seconds,
-						"s"
-					});
+					craftRecipeTimeRequiredText[j].text = smeltRecipeTimeRequiredTimeSpan.Seconds + "s";
 				}
 				else if (smeltRecipeTimeRequiredTimeSpan.TotalSeconds >= 60.0 && smeltRecipeTimeRequiredTimeSpan.TotalSeconds < 3600.0)
 				{
-					craftRecipeTimeRequiredText[j].text = string.Concat(new object[]
-					{
-						smeltRecipeTimeRequiredTimeSpan.Minutes,
-						"m ",
-						smeltRecipeTimeRequiredTimeSpan.Seconds,
-						"s"
-					});
+					craftRecipeTimeRequiredText[j].text = smeltRecipeTimeRequiredTimeSpan.Minutes + "m " + smeltRecipeTimeRequiredTimeSpan.Seconds + "s";
 				}
 				else
 				{
-					craftRecipeTimeRequiredText[j].text = string.Concat(new object[]
-					{
-						smeltRecipeTimeRequiredTimeSpan.Hours,
-						"h ",
-						smeltRecipeTimeRequiredTimeSpan.Minutes,
-						"m"
-					});
+					craftRecipeTimeRequiredText[j].text = smeltRecipeTimeRequiredTimeSpan.Hours + "h " + smeltRecipeTimeRequiredTimeSpan.Minutes + "m";
 				}
 			}
 		}
