@@ -711,7 +711,7 @@ public class Smelting : MonoBehaviour
         }
 
 
-        smeltSpeedBonusTotal = 1 * reducedGameSpeed * smeltSpeedProjectsBonus * prestige.prestigeRewardBenefit[3] * smeltProductionBoostBonus * smeltEpicBundleBonus * (1 + managers.managerGlobalSmeltSpeedTotal);
+        smeltSpeedBonusTotal = reducedGameSpeed * smeltSpeedProjectsBonus * prestige.prestigeRewardBenefit[3] * smeltProductionBoostBonus * smeltEpicBundleBonus * (1 + managers.managerGlobalSmeltSpeedTotal);
         CalculateAllRecipeTimes();
     }
 
