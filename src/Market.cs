@@ -137,59 +137,56 @@ public class Market : MonoBehaviour {
 
 		// Determines which resources are affected
 		if (marketChangesInt [j] > 0) {
-			for (int i = 0; i < marketChangesInt [j]; i++) {
+			// The resources are drawn once, before the loop below works out the change for each.
+			bool picked = false;
+			while(picked == false)
+			{
+				// Redraws until it hits a discovered resource, and in later slots one not
+				// already picked. This needs at least marketChangesInt[j] discovered resources
+				// or the loop never ends.
+				randomInt = UnityEngine.Random.Range (0, homebase.resourceName.Length);
+				if (homebase.resourceDiscovered [randomInt] == true) {
+					picked = true;
+				}
+			}
+			marketResourceInt [0, j] = randomInt;
 
-				// The resources are drawn in the first pass only, so later passes keep the ones whose
-				// change was already drawn and corrected for rovium.
-				if (i == 0) {
-				bool picked = false;
-				while(picked == false)
-				{
-					// Redraws until it hits a discovered resource, and in later slots one not
-					// already picked. This needs at least marketChangesInt[j] discovered resources
-					// or the loop never ends.
+			picked = false;
+			if (marketChangesInt [j] > 1) {
+				while (picked == false) {
 					randomInt = UnityEngine.Random.Range (0, homebase.resourceName.Length);
-					if (homebase.resourceDiscovered [randomInt] == true) {
+					if (homebase.resourceDiscovered [randomInt] == true && randomInt != marketResourceInt [0, j]) {
 						picked = true;
 					}
 				}
-				marketResourceInt [0, j] = randomInt;
-
+				marketResourceInt [1, j] = randomInt;
+			
 				picked = false;
-				if (marketChangesInt [j] > 1) {
+				if (marketChangesInt [j] > 2) {
 					while (picked == false) {
 						randomInt = UnityEngine.Random.Range (0, homebase.resourceName.Length);
-						if (homebase.resourceDiscovered [randomInt] == true && randomInt != marketResourceInt [0, j]) {
+						if (homebase.resourceDiscovered [randomInt] == true && randomInt != marketResourceInt [0, j] && randomInt != marketResourceInt [1, j]) {
 							picked = true;
 						}
 					}
-					marketResourceInt [1, j] = randomInt;
-				
+					marketResourceInt [2, j] = randomInt;
+
 					picked = false;
-					if (marketChangesInt [j] > 2) {
+					if (marketChangesInt [j] > 3) {
 						while (picked == false) {
 							randomInt = UnityEngine.Random.Range (0, homebase.resourceName.Length);
-							if (homebase.resourceDiscovered [randomInt] == true && randomInt != marketResourceInt [0, j] && randomInt != marketResourceInt [1, j]) {
+							if (homebase.resourceDiscovered [randomInt] == true && randomInt != marketResourceInt [0, j] && randomInt != marketResourceInt [1, j] && randomInt != marketResourceInt [2, j]) {
 								picked = true;
 							}
 						}
-						marketResourceInt [2, j] = randomInt;
+						marketResourceInt [3, j] = randomInt;
 
 						picked = false;
-						if (marketChangesInt [j] > 3) {
-							while (picked == false) {
-								randomInt = UnityEngine.Random.Range (0, homebase.resourceName.Length);
-								if (homebase.resourceDiscovered [randomInt] == true && randomInt != marketResourceInt [0, j] && randomInt != marketResourceInt [1, j] && randomInt != marketResourceInt [2, j]) {
-									picked = true;
-								}
-							}
-							marketResourceInt [3, j] = randomInt;
-
-							picked = false;
-						}
 					}
 				}
-				}
+			}
+
+			for (int i = 0; i < marketChangesInt [j]; i++) {
 
 				/// Then determines the change for each resource
 				if (marketChangesInt [j] > i) {
